@@ -108,7 +108,7 @@ namespace ValtaVex {
                     sb_from.Append(")");
 
                     // MySql max_allowed_packet크기보다 큰 쿼리는 실행할 수 없다.
-                    if(m_toDB.DataBaseKind == DbTypes.MySql && sb.Length <= SQL_MAX_PACKET && m_useMultiInsert) {
+                    if(m_toDB.DataBaseKind == DbTypes.MySQL && sb.Length <= SQL_MAX_PACKET && m_useMultiInsert) {
                         // The first row goes straight after the header's opening "(", so only
                         // later rows need the separating ", (".
                         if(j > 0) {
@@ -207,7 +207,7 @@ namespace ValtaVex {
                     }
 
                     // MySql max_allowed_packet크기보다 큰 쿼리는 실행할 수 없다.
-                    if(m_toDB.DataBaseKind == DbTypes.MySql && sb.Length <= SQL_MAX_PACKET && m_useMultiInsert) {
+                    if(m_toDB.DataBaseKind == DbTypes.MySQL && sb.Length <= SQL_MAX_PACKET && m_useMultiInsert) {
                         if(isAddComma) {
                             sb.Append(", (");
                         }
@@ -279,7 +279,7 @@ namespace ValtaVex {
                         sb_from.Append(")");
 
                         // MySql max_allowed_packet크기보다 큰 쿼리는 실행할 수 없다.
-                        if(m_toDB.DataBaseKind == DbTypes.MySql && sb.Length <= SQL_MAX_PACKET && m_useMultiInsert) {
+                        if(m_toDB.DataBaseKind == DbTypes.MySQL && sb.Length <= SQL_MAX_PACKET && m_useMultiInsert) {
                             if(isAddComma) {
                                 sb.Append(", (");
                             }
@@ -443,7 +443,7 @@ namespace ValtaVex {
                     recordSet.Fields["cancel_qty"].Value = cancelQty;
                     recordSet.Fields["data_created"].Value = DateTime.Now;
 
-                    recordSet.Update(DataConstants.dbUpdateRegular, false);
+                    recordSet.Update((int)Microsoft.Office.Interop.Access.Dao.UpdateTypeEnum.dbUpdateRegular, false);
                     Progress1.Increment(1);
                 }
 
@@ -478,7 +478,7 @@ namespace ValtaVex {
                         recordSet.Fields["dealqty"].Value = delQnt;
                         recordSet.Fields["data_created"].Value = DateTime.Now;
 
-                        recordSet.Update(DataConstants.dbUpdateRegular, false);
+                        recordSet.Update((int)Microsoft.Office.Interop.Access.Dao.UpdateTypeEnum.dbUpdateRegular, false);
                     }
 
                     // 출고취소건이 있으면
@@ -494,7 +494,7 @@ namespace ValtaVex {
                         recordSet.Fields["dealtype"].Value = 1;
                         recordSet.Fields["dealqty"].Value = delQty;
                         recordSet.Fields["data_created"].Value = DateTime.Now;
-                        recordSet.Update(DataConstants.dbUpdateRegular, false);
+                        recordSet.Update((int)Microsoft.Office.Interop.Access.Dao.UpdateTypeEnum.dbUpdateRegular, false);
                     }
                 }
 
@@ -537,7 +537,7 @@ namespace ValtaVex {
                         recordSet.Fields["dealtype"].Value = delType - 1;
                         recordSet.Fields["dealqty"].Value = delQty;
                         recordSet.Fields["data_created"].Value = DateTime.Now;
-                        recordSet.Update(DataConstants.dbUpdateRegular, false);
+                        recordSet.Update((int)Microsoft.Office.Interop.Access.Dao.UpdateTypeEnum.dbUpdateRegular, false);
                     }
 
                     recordSet.Close();
@@ -570,7 +570,7 @@ namespace ValtaVex {
 
                 // Access targets go through DAO recordsets, and all other targets go through SQL
                 // INSERT text.
-                if(m_toDB.DataBaseKind == DbTypes.MsAccess) {
+                if(m_toDB.DataBaseKind == DbTypes.MicrosoftAccess) {
                     if(!CV_stock_edit_DAO(dtFrom, _listItem)) {
                         return false;
                     }
@@ -612,7 +612,7 @@ namespace ValtaVex {
                 sb_tmp.Append(")");
 
                 // MySql max_allowed_packet크기보다 큰 쿼리는 실행할 수 없다.
-                if(m_toDB.DataBaseKind == DbTypes.MySql && sb.Length <= SQL_MAX_PACKET && m_useMultiInsert) {
+                if(m_toDB.DataBaseKind == DbTypes.MySQL && sb.Length <= SQL_MAX_PACKET && m_useMultiInsert) {
                     if(i > 0) {
                         sb.Append(", (");
                     }
@@ -659,7 +659,7 @@ namespace ValtaVex {
                 recordSet.Fields["data_created"].Value = DateTime.Now;
                 recordSet.Fields["data_creator"].Value = GetEmployeeCode(dtRow["regucode"]);
                 recordSet.Fields["data_updater"].Value = GetEmployeeCode(dtRow["regucode"]);
-                recordSet.Update(DataConstants.dbUpdateRegular, false);
+                recordSet.Update((int)Microsoft.Office.Interop.Access.Dao.UpdateTypeEnum.dbUpdateRegular, false);
 
                 Progress1.Increment(1);
             }
@@ -687,7 +687,7 @@ namespace ValtaVex {
                     return true;
                 }
 
-                if(m_toDB.DataBaseKind == DbTypes.MsAccess) {
+                if(m_toDB.DataBaseKind == DbTypes.MicrosoftAccess) {
                     if(!CV_stock_check_DAO(dtFrom, _listItem)) {
                         return false;
                     }
@@ -726,7 +726,7 @@ namespace ValtaVex {
                 sb_tmp.Append(")");
 
                 // MySql max_allowed_packet크기보다 큰 쿼리는 실행할 수 없다.
-                if(m_toDB.DataBaseKind == DbTypes.MySql && sb.Length <= SQL_MAX_PACKET && m_useMultiInsert) {
+                if(m_toDB.DataBaseKind == DbTypes.MySQL && sb.Length <= SQL_MAX_PACKET && m_useMultiInsert) {
                     if(i > 0) {
                         sb.Append(", (");
                     }
@@ -768,7 +768,7 @@ namespace ValtaVex {
                 recordSet.Fields["data_created"].Value = DateTime.Now;
                 recordSet.Fields["data_creator"].Value = GetEmployeeCode(dtRow["regucode"]);
                 recordSet.Fields["data_updater"].Value = GetEmployeeCode(dtRow["regucode"]);
-                recordSet.Update(DataConstants.dbUpdateRegular, false);
+                recordSet.Update((int)Microsoft.Office.Interop.Access.Dao.UpdateTypeEnum.dbUpdateRegular, false);
 
                 Progress1.Increment(1);
             }
@@ -806,7 +806,7 @@ namespace ValtaVex {
                             return true;
                         }
 
-                        if(m_toDB.DataBaseKind == DbTypes.MsAccess) {
+                        if(m_toDB.DataBaseKind == DbTypes.MicrosoftAccess) {
                             if(!CV_stock_move_DAO(dtFrom2, _listItem)) {
                                 return false;
                             }
@@ -854,7 +854,7 @@ namespace ValtaVex {
                 sb_tmp.Append(")");
 
                 // MySql max_allowed_packet크기보다 큰 쿼리는 실행할 수 없다.
-                if(m_toDB.DataBaseKind == DbTypes.MySql && sb.Length <= SQL_MAX_PACKET && m_useMultiInsert) {
+                if(m_toDB.DataBaseKind == DbTypes.MySQL && sb.Length <= SQL_MAX_PACKET && m_useMultiInsert) {
                     if(i > 0) {
                         sb.Append(", (");
                     }
@@ -903,7 +903,7 @@ namespace ValtaVex {
                 recordSet.Fields["data_created"].Value = DateTime.Now;
                 recordSet.Fields["data_creator"].Value = GetEmployeeCode(dtRow["regucode"]);
                 recordSet.Fields["data_updater"].Value = GetEmployeeCode(dtRow["regucode"]);
-                recordSet.Update(DataConstants.dbUpdateRegular, false);
+                recordSet.Update((int)Microsoft.Office.Interop.Access.Dao.UpdateTypeEnum.dbUpdateRegular, false);
 
                 Progress1.Increment(1);
             }
@@ -931,7 +931,7 @@ namespace ValtaVex {
                     return true;
                 }
 
-                if(m_toDB.DataBaseKind == DbTypes.MsAccess) {
+                if(m_toDB.DataBaseKind == DbTypes.MicrosoftAccess) {
                     if(!CV_stock_move_plan_DAO(dtFrom, _listItem)) {
                         return false;
                     }

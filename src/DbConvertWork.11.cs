@@ -53,7 +53,7 @@ namespace ValtaVex
                 // MySQL with multi-insert on chains rows into one INSERT, "(a), (b), ...", until
                 // the text passes SQL_MAX_PACKET. Any other target, or an oversized batch, sends
                 // what has built up and starts over from query_base.
-                if (m_toDB.DataBaseKind == Database.DbTypes.MySql &&
+                if (m_toDB.DataBaseKind == Database.DbTypes.MySQL &&
                     sbSql.Length <= SQL_MAX_PACKET && m_useMultiInsert)
                 {
                     // The first row goes straight after query_base, which already ends in "(".
@@ -167,16 +167,16 @@ namespace ValtaVex
                     return true;
 
                 // 데이터베이스 종류에 따라 다월별다른 방식으로 INSERT 작업 수행
-                if (m_toDB.DataBaseKind == Database.DbTypes.MsAccess)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_schedules_DAO(fromTable, _listItem))
                         return false;
-                }   // if (m_toDB.DataBaseKind == Database.DbTypes.MsAccess)
+                }   // if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 else
                 {
                     if (!CV_schedules_ADO(fromTable))
                         return false;
-                }   // if (m_toDB.DataBaseKind == Database.DbTypes.MsAccess)...ELSE
+                }   // if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)...ELSE
             }
 
             return true;
@@ -213,7 +213,7 @@ namespace ValtaVex
 
                 sbFields.Append(")");
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.MySql &&
+                if (m_toDB.DataBaseKind == Database.DbTypes.MySQL &&
                     sbSql.Length <= SQL_MAX_PACKET && m_useMultiInsert)
                 {
                     if (i > 0)
@@ -304,16 +304,16 @@ namespace ValtaVex
                     return true;
 
                 // 데이터베이스 종류에 따라 다월별다른 방식으로 INSERT 작업 수행
-                if (m_toDB.DataBaseKind == Database.DbTypes.MsAccess)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_cashbook_accounts_DAO(fromTable, _listItem))
                         return false;
-                }   // if (m_toDB.DataBaseKind == Database.DbTypes.MsAccess)
+                }   // if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 else
                 {
                     if (!CV_cashbook_accounts_ADO(fromTable))
                         return false;
-                }   // if (m_toDB.DataBaseKind == Database.DbTypes.MsAccess)...ELSE
+                }   // if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)...ELSE
             }
 
             return true;
@@ -340,7 +340,7 @@ namespace ValtaVex
 
                 sbFields.Append(")");
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.MySql &&
+                if (m_toDB.DataBaseKind == Database.DbTypes.MySQL &&
                     sbSql.Length <= SQL_MAX_PACKET && m_useMultiInsert)
                 {
                     if (i > 0)
@@ -420,16 +420,16 @@ namespace ValtaVex
                     return true;
 
                 // 데이터베이스 종류에 따라 다월별다른 방식으로 INSERT 작업 수행
-                if (m_toDB.DataBaseKind == Database.DbTypes.MsAccess)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_cashbook_DAO(fromTable, _listItem))
                         return false;
-                }   // if (m_toDB.DataBaseKind == Database.DbTypes.MsAccess)
+                }   // if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 else
                 {
                     if (!CV_cashbook_ADO(fromTable))
                         return false;
-                }   // if (m_toDB.DataBaseKind == Database.DbTypes.MsAccess)...ELSE
+                }   // if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)...ELSE
             }
 
             return true;
@@ -520,7 +520,7 @@ namespace ValtaVex
 
                 sbFields.Append(")");
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.MySql &&
+                if (m_toDB.DataBaseKind == Database.DbTypes.MySQL &&
                     sbSql.Length <= SQL_MAX_PACKET && m_useMultiInsert)
                 {
                     if (i > 0)
@@ -657,16 +657,16 @@ namespace ValtaVex
                     return true;
 
                 // 데이터베이스 종류에 따라 다월별다른 방식으로 INSERT 작업 수행
-                if (m_toDB.DataBaseKind == Database.DbTypes.MsAccess)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_ocustlink_DAO(fromTable, _listItem))
                         return false;
-                }   // if (m_toDB.DataBaseKind == Database.DbTypes.MsAccess)
+                }   // if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 else
                 {
                     if (!CV_ocustlink_ADO(fromTable))
                         return false;
-                }   // if (m_toDB.DataBaseKind == Database.DbTypes.MsAccess)...ELSE
+                }   // if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)...ELSE
             }
 
             return true;
@@ -695,7 +695,7 @@ namespace ValtaVex
 
                 sbFields.Append(")");
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.MySql &&
+                if (m_toDB.DataBaseKind == Database.DbTypes.MySQL &&
                     sbSql.Length <= SQL_MAX_PACKET && m_useMultiInsert)
                 {
                     if (i > 0)
@@ -974,16 +974,16 @@ namespace ValtaVex
                             continue;
 
                         // 데이터베이스 종류에 따라 다월별다른 방식으로 INSERT 작업 수행
-                        if (m_toDB.DataBaseKind == Database.DbTypes.MsAccess)
+                        if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                         {
                             if (!CV_aslist_m_DAO(fromTable, _listItem, ref zalvozo2midx))
                                 return false;
-                        }   // if (m_toDB.DataBaseKind == Database.DbTypes.MsAccess)
+                        }   // if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                         else
                         {
                             if (!CV_aslist_m_ADO(fromTable, ref zalvozo2midx))
                                 return false;
-                        }   // if (m_toDB.DataBaseKind == Database.DbTypes.MsAccess)...ELSE
+                        }   // if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)...ELSE
                     }
                 }   // foreach (DataRow rowMonth in dtMonths.Rows)
             }

@@ -84,7 +84,7 @@ namespace ValtaVex
                     m_toDB.InsertAppendN(sbMaster, this.GetEmployeeCode(item_regucode));
                     sbMaster.Append(")");
 
-                    if (m_toDB.DataBaseKind == Database.DbTypes.MYSQL && sbExecQry.Length <= SQL_MAX_PACKET && m_useMultiInsert)
+                    if (m_toDB.DataBaseKind == Database.DbTypes.MySQL && sbExecQry.Length <= SQL_MAX_PACKET && m_useMultiInsert)
                     {
                         if (i > 0) sbExecQry.Append(", (");
                     }
@@ -171,7 +171,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(sbDetail, this.GetEmployeeCode(item_regucode));
                 sbDetail.Append(")");
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.MYSQL && sbExecQry.Length <= SQL_MAX_PACKET && m_useMultiInsert)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MySQL && sbExecQry.Length <= SQL_MAX_PACKET && m_useMultiInsert)
                 {
                     if (i > 0) sbExecQry.Append(", (");
                 }

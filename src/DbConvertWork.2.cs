@@ -8,6 +8,7 @@ using Microsoft.Office.Interop.Access.Dao;
 
 using MjLibWinform;
 using MjLibWinform.DB;
+using DBCOMMON;
 
 namespace ValtaVex
 {
@@ -713,7 +714,7 @@ namespace ValtaVex
                 if (dtFrom.Rows.Count == 0)
                     return true;
 
-                if (m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MSAccess)
+                if (m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MicrosoftAccess)
                 {
                     // Access는 ADO INSER문에서 파라메터... 
                     if (!CV_office_category_DAO(dtFrom, _listItem))
@@ -863,7 +864,7 @@ namespace ValtaVex
                 if (dtFrom.Rows.Count == 0)
                     return true;
 
-                if (m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MSAccess)
+                if (m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MicrosoftAccess)
                 {
                     // Access는 ADO INSER문에서 파라메터... 
                     if (!CV_offices_DAO(dtFrom, _listItem))

@@ -142,7 +142,7 @@ namespace ValtaVex
                     return true;
 
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_storehouses_DAO(dtFrom, _listItem))
                         return false;
@@ -274,7 +274,7 @@ namespace ValtaVex
                 if (dtFrom.Rows.Count == 0)
                     return true;
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_office_x_storehouse_DAO(dtFrom, _listItem))
                         return false;
@@ -416,7 +416,7 @@ namespace ValtaVex
                     return true;
 
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_employees_DAO(dtFrom, _listItem))
                         return false;
@@ -568,7 +568,7 @@ namespace ValtaVex
                     return true;
 
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_bankbook_DAO(dtFrom, _listItem))
                         return false;
@@ -742,7 +742,7 @@ namespace ValtaVex
                     return true;
 
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_customer_category_DAO(dtFrom, _listItem))
                         return false;
@@ -861,7 +861,7 @@ namespace ValtaVex
                     return true;
 
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_customers_DAO(dtFrom, _listItem))
                         return false;

@@ -97,7 +97,7 @@ namespace ValtaVex {
                 // passes SQL_MAX_PACKET, the statement built so far is sent before this row is
                 // added. So each statement holds one row, or a MySQL batch ends up to one row over
                 // the limit, because the size is checked before appending.
-                if (m_toDB.DataBaseKind != Database.DbTypes.mysql || sbSource.Length > SQL_MAX_PACKET || m_useMultiInsert == false) {
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL || sbSource.Length > SQL_MAX_PACKET || m_useMultiInsert == false) {
                     // The buffer equals insertFront only on the first row or right after a flush.
                     // Nothing is sent then, so no statement with an empty VALUES list is executed
                     // inside the loop.
@@ -155,7 +155,7 @@ namespace ValtaVex {
                     m_toDB.InsertAppendN(sb, "NOW()");
                     sb.Append(")");
 
-                    if (m_toDB.DataBaseKind != Database.DbTypes.mysql || sbSource.Length > SQL_MAX_PACKET || m_useMultiInsert == false) {
+                    if (m_toDB.DataBaseKind != Database.DbTypes.MySQL || sbSource.Length > SQL_MAX_PACKET || m_useMultiInsert == false) {
                         if (sbSource.ToString() != insertFront) {
                             if (m_toDB.ExecuteNonQuery(sbSource.ToString()) <= 0) {
                                 return false;
@@ -208,7 +208,7 @@ namespace ValtaVex {
                     m_toDB.InsertAppendN(sb, "NOW()");
                     sb.Append(")");
 
-                    if (m_toDB.DataBaseKind != Database.DbTypes.mysql || sbSource.Length > SQL_MAX_PACKET || m_useMultiInsert == false) {
+                    if (m_toDB.DataBaseKind != Database.DbTypes.MySQL || sbSource.Length > SQL_MAX_PACKET || m_useMultiInsert == false) {
                         if (sbSource.ToString() != insertFront) {
                             if (m_toDB.ExecuteNonQuery(sbSource.ToString()) <= 0) {
                                 return false;
@@ -332,7 +332,7 @@ namespace ValtaVex {
                     return true;
                 }
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.access) {
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess) {
                     if (CV_customer_begin_balance_DAO(dtFrom, _listItem) == false) {
                         return false;
                     }
@@ -369,7 +369,7 @@ namespace ValtaVex {
                 m_toDB.InsertAppendN(sb, "NOW()");
                 sb.Append(")");
 
-                if (m_toDB.DataBaseKind != Database.DbTypes.mysql || sbSource.Length > SQL_MAX_PACKET || m_useMultiInsert == false) {
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL || sbSource.Length > SQL_MAX_PACKET || m_useMultiInsert == false) {
                     if (sbSource.ToString() != insertFront) {
                         if (m_toDB.ExecuteNonQuery(sbSource.ToString()) <= 0) {
                             return false;
@@ -442,7 +442,7 @@ namespace ValtaVex {
                     return true;
                 }
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.access) {
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess) {
                     if (CV_product_category_DAO(dtFrom, _listItem) == false) {
                         return false;
                     }
@@ -484,7 +484,7 @@ namespace ValtaVex {
                 m_toDB.InsertAppendN(sb, "NOW()");
                 sb.Append(")");
 
-                if (m_toDB.DataBaseKind != Database.DbTypes.mysql || sbSource.Length > SQL_MAX_PACKET || m_useMultiInsert == false) {
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL || sbSource.Length > SQL_MAX_PACKET || m_useMultiInsert == false) {
                     if (sbSource.ToString() != insertFront) {
                         if (m_toDB.ExecuteNonQuery(sbSource.ToString()) <= 0) {
                             return false;
@@ -559,7 +559,7 @@ namespace ValtaVex {
                     return true;
                 }
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.access) {
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess) {
                     if (CV_product_category_dc_DAO(dtFrom, _listItem) == false) {
                         return false;
                     }
@@ -616,7 +616,7 @@ namespace ValtaVex {
                 m_toDB.InsertAppendN(sb, "NOW()");
                 sb.Append(")");
 
-                if (m_toDB.DataBaseKind != Database.DbTypes.mysql || sbSource.Length > SQL_MAX_PACKET || m_useMultiInsert == false) {
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL || sbSource.Length > SQL_MAX_PACKET || m_useMultiInsert == false) {
                     if (sbSource.ToString() != insertFront) {
                         if (m_toDB.ExecuteNonQuery(sbSource.ToString()) <= 0) {
                             return false;
@@ -687,7 +687,7 @@ namespace ValtaVex {
                     return true;
                 }
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.access) {
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess) {
                     if (CV_product_m_DAO(dtFrom, _listItem, useBoxBarcode) == false) {
                         return false;
                     }

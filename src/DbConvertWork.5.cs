@@ -4,10 +4,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Data;
 using MjLibWinform.DB;
-using MjLibWinform.File;
-using MjLibWinform.ControlFunc;
-using MjLibWinform.DataConvert;
-using MjLibWinform.Util;
 
 namespace ValtaVex
 {
@@ -95,7 +91,7 @@ namespace ValtaVex
                 // every row, so each row becomes its own INSERT. For MySQL it also runs once the
                 // queued text passes SQL_MAX_PACKET, which flushes the batch before it grows
                 // further.
-                if (m_toDB.DataBaseKind != Database.DbTypes.MySql ||
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
                     sb2.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
                     // 最初の１行目の場合は、今のところは問題もないので何もしない。
@@ -174,7 +170,7 @@ namespace ValtaVex
                 }
                 // Access targets are written through a DAO recordset; all other targets use the
                 // batched SQL path.
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_product_d_DAO(dtFrom,_listItem))
                     {
@@ -250,7 +246,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(sb1, dr["safeqntmax"]);   // 安全在庫上限数　※項目名変更
                 sb1.Append(")");
 
-                if (m_toDB.DataBaseKind != Database.DbTypes.MySql ||
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
                     sb2.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
                     // 最初の１行目の場合は、今のところは問題もないので何もしない。
@@ -351,7 +347,7 @@ namespace ValtaVex
                 {
                     return true;
                 }
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_product_set_DAO(dtFrom, _listItem))
                     {
@@ -424,7 +420,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(sb1, "NOW()");
                 sb1.Append(")");
 
-                if (m_toDB.DataBaseKind != Database.DbTypes.MySql ||
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
                     sb2.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
                     // 最初の１行目の場合は、今のところは問題もないので何もしない。
@@ -483,7 +479,7 @@ namespace ValtaVex
                 {
                     return true;
                 }
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_stock_begin_DAO(dtFrom, _listItem))
                     {
@@ -559,7 +555,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(sb1, "NOW()");
                 sb1.Append(")");
 
-                if (m_toDB.DataBaseKind != Database.DbTypes.MySql ||
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
                     sb2.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
                     // 最初の１行目の場合は、今のところは問題もないので何もしない。
@@ -618,7 +614,7 @@ namespace ValtaVex
                 {
                     return true;
                 }
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_stock_current_DAO(dtFrom, _listItem))
                     {
@@ -687,7 +683,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(sb1, dr["qnt"]);
                 sb1.Append(")");
 
-                if (m_toDB.DataBaseKind != Database.DbTypes.MySql ||
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
                     sb2.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
                     // 最初の１行目の場合は、今のところは問題もないので何もしない。
@@ -745,7 +741,7 @@ namespace ValtaVex
                 {
                     return true;
                 }
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_multi_price_DAO(dtFrom, _listItem))
                     {
@@ -789,7 +785,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(sb1, "NOW()");
                 sb1.Append(")");
 
-                if (m_toDB.DataBaseKind != Database.DbTypes.MySql ||
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
                     sb2.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
                     // 最初の１行目の場合は、今のところは問題もないので何もしない。
@@ -881,7 +877,7 @@ namespace ValtaVex
                 {
                     return true;
                 }
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_special_dc_DAO(dtFrom, _listItem))
                     {
@@ -924,7 +920,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(sb1, "NOW()");
                 sb1.Append(")");
 
-                if (m_toDB.DataBaseKind != Database.DbTypes.MySql ||
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
                     sb2.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
                     // 最初の１行目の場合は、今のところは問題もないので何もしない。
@@ -1017,7 +1013,7 @@ namespace ValtaVex
                 {
                     return true;
                 }
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_special_price_DAO(dtFrom, _listItem))
                     {
@@ -1062,7 +1058,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(sb1, "NOW()");
                 sb1.Append(")");
 
-                if (m_toDB.DataBaseKind != Database.DbTypes.MySql ||
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
                     sb2.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
                     // 最初の１行目の場合は、今のところは問題もないので何もしない。

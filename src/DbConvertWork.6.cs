@@ -37,7 +37,7 @@ namespace ValtaVex
                     return true;
                 }
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_credit_card_DAO(dtCCFrom, _listItem))
                     {
@@ -98,7 +98,7 @@ namespace ValtaVex
             ccDt.Append(" (code, ocode, co_name, comp_sn, biztype, hidden, ccode_type, card_code)");
             // MySQL has no FORMAT with a digit mask or an & operator, so each engine gets its own
             // way of building the same code.
-            if (m_toDB.DataBaseKind == Database.DbTypes.MySql)
+            if (m_toDB.DataBaseKind == Database.DbTypes.MySQL)
             {
                 ccDt.Append(
                     " SELECT CONCAT('XC', LPAD(nidx, 4, '0')), ocode, name, cardnumber, biztype, hidden, 3, nidx FROM credit_card"
@@ -183,7 +183,7 @@ namespace ValtaVex
                 // Rows are sent one statement per row unless the target is MySQL with multi-row
                 // inserts on and the buffer is still under SQL_MAX_PACKET. Once the buffer passes
                 // that size, it is flushed and a new statement begins with this row.
-                if (m_toDB.DataBaseKind != Database.DbTypes.MySql || (ccDt1.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL || (ccDt1.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
                 {
                     // This check keeps a bare "INSERT ... VALUES (" from being executed on the
                     // first row, when nothing has been added to the buffer yet.
@@ -247,7 +247,7 @@ namespace ValtaVex
                     return true;
                 }
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_billnote_DAO(dtFrom, _listItem))
                     {
@@ -319,7 +319,7 @@ namespace ValtaVex
 
                 cTxt.Append(")");
 
-                if (m_toDB.DataBaseKind != Database.DbTypes.MySql || (sbSql.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL || (sbSql.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
                 {
                     if (sbSql.ToString() != preInsert)
                     {
@@ -429,7 +429,7 @@ namespace ValtaVex
                     return true;
                 }
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_customer_x_product_DAO(dtFrom, _listItem))
                     {
@@ -490,7 +490,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(cTxt, "NOW()");
                 cTxt.Append(")");
 
-                if (m_toDB.DataBaseKind != Database.DbTypes.MySql || (sbSql.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL || (sbSql.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
                 {
                     if (sbSql.ToString() != preInsert)
                     {
@@ -544,7 +544,7 @@ namespace ValtaVex
                     return true;
                 }
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_customer_x_product_category_DAO(dtFrom, _listItem))
                     {
@@ -582,7 +582,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(cTxt, "NOW()");
                 cTxt.Append(")");
 
-                if (m_toDB.DataBaseKind != Database.DbTypes.MySql || (sbSql.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL || (sbSql.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
                 {
                     if (sbSql.ToString() != preInsert)
                     {
@@ -668,7 +668,7 @@ namespace ValtaVex
                     return true;
                 }
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_constrt_DAO(dtFrom, _listItem))
                     {
@@ -779,7 +779,7 @@ namespace ValtaVex
 
                 cTxt.Append(")");
 
-                if (m_toDB.DataBaseKind != Database.DbTypes.MySql || (sbSql.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL || (sbSql.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
                 {
                     if (sbSql.ToString() != preInsert)
                     {
@@ -822,7 +822,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(cTxt, "NOW()");
 
                 cTxt.Append(")");
-                if (m_toDB.DataBaseKind != Database.DbTypes.MySql || (sbSql.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL || (sbSql.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
                 {
                     if (sbSql.ToString() != preInsert1)
                     {
@@ -881,7 +881,7 @@ namespace ValtaVex
                     return true;
                 }
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_sale_tax_m_DAO(dtFrom, _listItem))
                     {
@@ -950,7 +950,7 @@ namespace ValtaVex
 
                     cTxt.Append(")");
 
-                    if (m_toDB.DataBaseKind != Database.DbTypes.MySql || (sbSql.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
+                    if (m_toDB.DataBaseKind != Database.DbTypes.MySQL || (sbSql.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
                     {
                         if (sbSql.ToString() != preInsert)
                         {
@@ -1009,7 +1009,7 @@ namespace ValtaVex
 
                     cTxt.Append(")");
 
-                    if (m_toDB.DataBaseKind != Database.DbTypes.MySql || (sbSql.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
+                    if (m_toDB.DataBaseKind != Database.DbTypes.MySQL || (sbSql.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
                     {
                         if (sbSql.ToString() != preInsert)
                         {

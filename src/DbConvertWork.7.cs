@@ -146,7 +146,7 @@ namespace ValtaVex
             using (DataTable dtFrom = m_fromDB.GetDataTable("SELECT d.*, m.part FROM " + _listItem.FromTableName + " AS d INNER JOIN taxlist_m AS m ON m.code = d.code ORDER BY d.code, d.seq", true))
             {
                 if (dtFrom.Rows.Count == 0) return true;  // 원본에서 건수가 0건
-                if ((m_toDB.DataBaseKind) == MjLibWinform.DB.Database.DbTypes.DAO)
+                if ((m_toDB.DataBaseKind) == MjLibWinform.DB.Database.DbTypes.MicrosoftAccess)
                 {
                     if (CV_sale_tax_d_DAO(dtFrom, _listItem) == false) return false;
                 }
@@ -215,7 +215,7 @@ namespace ValtaVex
                     // MySQL with multi-insert on packs many rows into one statement until the text
                     // passes SQL_MAX_PACKET. In any other case each row goes out on its own.
                     // Either way, the pending text is sent before the current row is added.
-                    if (m_toDB.DataBaseKind != MjLibWinform.DB.Database.DbTypes.MySql || sbAll.Length > SQL_MAX_PACKET || !m_useMultiInsert)
+                    if (m_toDB.DataBaseKind != MjLibWinform.DB.Database.DbTypes.MySQL || sbAll.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                     {
                         // On the first row only the prefix is pending, so nothing is sent yet.
                         if (sbAll.ToString() != mysql)
@@ -276,7 +276,7 @@ namespace ValtaVex
                     m_toDB.InsertAppendA(sbOne, row["pbigo"]);
                     m_toDB.InsertAppendN(sbOne, "NOW()");
                     sbOne.Append(")");
-                    if (m_toDB.DataBaseKind != MjLibWinform.DB.Database.DbTypes.MySql || sbAll.Length > SQL_MAX_PACKET || !m_useMultiInsert)
+                    if (m_toDB.DataBaseKind != MjLibWinform.DB.Database.DbTypes.MySQL || sbAll.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                     {
                         // Same batching as the sales lines. Only the target table and the header
                         // lookup differ.
@@ -420,7 +420,7 @@ namespace ValtaVex
                         // A month with no rows that join to product_m is skipped, and the loop
                         // moves on to the next month.
                         if (dtFrom.Rows.Count == 0) continue;  // 원본에서 건수가 0건 // 해당월에 해당건이 없음.   
-                        if ((m_toDB.DataBaseKind) == MjLibWinform.DB.Database.DbTypes.DAO)
+                        if ((m_toDB.DataBaseKind) == MjLibWinform.DB.Database.DbTypes.MicrosoftAccess)
                         {
                             if (CV_sale_m_DAO(dtFrom, _listItem, ref cntMidx) == false) return false;
                         }
@@ -528,7 +528,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(sbOne, GetEmployeeCode(row["regucode"]));
                 m_toDB.InsertAppendN(sbOne, GetEmployeeCode(row["regucode"]));
                 sbOne.Append(")");
-                if (m_toDB.DataBaseKind != MjLibWinform.DB.Database.DbTypes.MySql || sbAll.Length > SQL_MAX_PACKET || !m_useMultiInsert)
+                if (m_toDB.DataBaseKind != MjLibWinform.DB.Database.DbTypes.MySQL || sbAll.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
                     // This compares with the bare prefix, so nothing is sent while no row is
                     // pending.
@@ -676,7 +676,7 @@ namespace ValtaVex
                 // later through the source side.
                 m_toDB.InsertAppendA(sbOne, row["code"]);
                 sbOne.Append(")");
-                if (m_toDB.DataBaseKind != MjLibWinform.DB.Database.DbTypes.MySql || sbAll.Length > SQL_MAX_PACKET || !m_useMultiInsert)
+                if (m_toDB.DataBaseKind != MjLibWinform.DB.Database.DbTypes.MySQL || sbAll.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
                     if (sbAll.ToString() != "INSERT INTO sale_d (midx, seq, pcode, pname, pnorm, qty, price, sup_amt, vat, dc, tot_amt, tax_type, scode, charge_code, gcode, box_qty, pce_qty, cost_amt, input_type, remarks, savepoint, taxno, data_created, data_creator, data_updater, j2_code) VALUES (")
                     {
@@ -905,7 +905,7 @@ namespace ValtaVex
             using (DataTable dtFrom = m_fromDB.GetDataTable("SELECT d.*, m.bigo FROM makelist_m AS m INNER JOIN " + _listItem.FromTableName + " AS d ON m.code = d.code WHERE m.maketype = 3 AND m.bigo <> '' ORDER BY d.code", true))
             {
                 if (dtFrom.Rows.Count == 0) return true;  // 원본에서 건수가 0건
-                if ((m_toDB.DataBaseKind) == MjLibWinform.DB.Database.DbTypes.DAO)
+                if ((m_toDB.DataBaseKind) == MjLibWinform.DB.Database.DbTypes.MicrosoftAccess)
                 {
                     if (CV_sale_d_set_DAO(dtFrom, _listItem) == false) return false;
                 }
@@ -980,7 +980,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(sbOne, row["unitqnt"]);
                 m_toDB.InsertAppendN(sbOne, "NOW()");
                 sbOne.Append(")");
-                if (m_toDB.DataBaseKind != MjLibWinform.DB.Database.DbTypes.MySql || sbAll.Length > SQL_MAX_PACKET || !m_useMultiInsert)
+                if (m_toDB.DataBaseKind != MjLibWinform.DB.Database.DbTypes.MySQL || sbAll.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
                     if (sbAll.ToString() != mysql)
                     {
@@ -1031,7 +1031,7 @@ namespace ValtaVex
                     using (DataTable dtFrom = m_fromDB.GetDataTable(string.Format("SELECT s.*, p.taxmode FROM " + _listItem.FromTableName + " AS s INNER JOIN product_m AS p ON s.pcode = p.code WHERE s.dealdate BETWEEN '{0}-01' AND '{1}' ORDER BY s.dealdate, s.ocode, s.deallistno, s.code", row[0].ToString(), LastDay(row[0].ToString())), true))
                     {
                         if (dtFrom.Rows.Count == 0) continue;  // 해당월에 해당건이 없음.
-                        if ((m_toDB.DataBaseKind) == MjLibWinform.DB.Database.DbTypes.DAO)
+                        if ((m_toDB.DataBaseKind) == MjLibWinform.DB.Database.DbTypes.MicrosoftAccess)
                         {
                             if (CV_buy_m_DAO(dtFrom, _listItem, ref cntMidx) == false) return false;
                         }

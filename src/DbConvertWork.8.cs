@@ -464,7 +464,7 @@ namespace ValtaVex
 
                 // An Access target is written through DAO recordsets, and every other kind through
                 // SQL text.
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     // マスターデータベース登録処理(DAO)
                     if (CV_receive_DAO(dtFrom, _listItem) == false) return false;
@@ -745,7 +745,7 @@ namespace ValtaVex
             {
                 if (dtFrom.Rows.Count == 0) return true;
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     // マスターデータベース登録処理(DAO)
                     if (CV_payment_DAO(dtFrom, _listItem) == false) return false;
@@ -1011,7 +1011,7 @@ namespace ValtaVex
             {
                 if (dtFrom.Rows.Count == 0) return true;
 
-                if (m_toDB.DataBaseKind == Database.DbTypes.Access)
+                if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     // マスターデータベース登録処理(DAO)
                     if (CV_estimate_m_DAO(dtFrom, _listItem) == false) return false;

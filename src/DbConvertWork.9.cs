@@ -66,7 +66,7 @@ namespace ValtaVex
                 // Once it grows past that, the else branch runs: the buffer is executed and
                 // restarted with this row. So the packet check is made before the row is appended,
                 // and one statement can exceed SQL_MAX_PACKET by up to one row.
-                if (m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MariaDB && insert.Length <= SQL_MAX_PACKET && m_useMultiInsert)
+                if (m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MySQL && insert.Length <= SQL_MAX_PACKET && m_useMultiInsert)
                 {
                     // The prefix already ends with "(", so the first row needs no separator. Each
                     // later row adds ", (". This test uses the loop index, not whether the buffer
@@ -168,7 +168,7 @@ namespace ValtaVex
         /// </summary>
         private Boolean CV_estimate_d(TableListItem _listItem)
         {
-            if (!Ready(_listItem)) return false;
+            if (!Ready(_listItem, String.Empty, String.Empty)) return false;
             // A source with no rows counts as success, not failure.
             if (_listItem.FromDataCount == 0) return true;
 
@@ -188,7 +188,7 @@ namespace ValtaVex
                 {
                     if (dtDtl.Rows.Count == 0) return true;
 
-                    if (this.m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MSAccess)
+                    if (this.m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MicrosoftAccess)
                     {
                         if (!CV_estimate_d_DAO(dtDtl, _listItem, dtMst)) return false;
                     }
@@ -262,7 +262,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(frag, "NOW()");
                 frag.Append(")");
 
-                if (m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MariaDB && insert.Length <= SQL_MAX_PACKET && m_useMultiInsert)
+                if (m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MySQL && insert.Length <= SQL_MAX_PACKET && m_useMultiInsert)
                 {
                     if (i > 0) insert.Append(", (");
                 }
@@ -374,7 +374,7 @@ namespace ValtaVex
             {
                 if (dt.Rows.Count == 0) return true;
 
-                if (this.m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MSAccess)
+                if (this.m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_sale_ord_m_DAO(dt, _listItem)) return false;
                 }
@@ -435,7 +435,7 @@ namespace ValtaVex
 
                     frag.Append(")");
 
-                    if (m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MariaDB && insert.Length <= SQL_MAX_PACKET && m_useMultiInsert)
+                    if (m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MySQL && insert.Length <= SQL_MAX_PACKET && m_useMultiInsert)
                     {
                         if (i > 0) insert.Append(", (");
                     }
@@ -496,7 +496,7 @@ namespace ValtaVex
 
                     frag.Append(")");
 
-                    if (m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MariaDB && insert.Length <= SQL_MAX_PACKET && m_useMultiInsert)
+                    if (m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MySQL && insert.Length <= SQL_MAX_PACKET && m_useMultiInsert)
                     {
                         if (i > 0) insert.Append(", (");
                     }
@@ -618,7 +618,7 @@ namespace ValtaVex
             TruncateForce("buy_ord_sd"  );
             TruncateForce("sale_ord_sd" );
 
-            if (!Ready(_listItem)) return false;
+            if (!Ready(_listItem, String.Empty, String.Empty)) return false;
             if (_listItem.FromDataCount == 0) return true;
 
             // Main query: top-level lines are those with parentseq 0 or parentseq equal to their
@@ -644,7 +644,7 @@ namespace ValtaVex
 
                 using (DataTable dt2 = m_fromDB.GetDataTable(sql2, true))
                 {
-                    if (this.m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MSAccess)
+                    if (this.m_toDB.DataBaseKind == MjLibWinform.DB.Database.DbTypes.MicrosoftAccess)
                     {
                         if (!CV_sale_ord_d_DAO(dt1, dt2, _listItem)) return false;
                     }

@@ -8,9 +8,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using MjLibWinform;
-using MjLibWinform.BasicForm;
 using MjLibWinform.DB;
-using MjLibWinform.DB.Oledb;
 
 namespace ValtaVex
 {
@@ -439,10 +437,10 @@ namespace ValtaVex
 
             // 진행중 파일에 로그를 저장
             m_sLogFileName = AppDomain.CurrentDomain.BaseDirectory + "\\Log\\" + DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss_");
-            if (m_dbWork[0].DbKind == Database.DbTypes.Access) m_sLogFileName += "MDB";
+            if (m_dbWork[0].DbKind == Database.DbTypes.MicrosoftAccess) m_sLogFileName += "MDB";
             else m_sLogFileName += m_txtIDs[0].Text;
             m_sLogFileName += " --- ";
-            if (m_dbWork[1].DbKind == Database.DbTypes.Access) m_sLogFileName += "MDB";
+            if (m_dbWork[1].DbKind == Database.DbTypes.MicrosoftAccess) m_sLogFileName += "MDB";
             else m_sLogFileName += m_txtIDs[1].Text;
             m_sLogFileName += ".log";
 
@@ -482,7 +480,7 @@ namespace ValtaVex
             m_sLogFileName = "";
                 
             // 액세스 일 경우 폴더열기
-            if (m_dbWork[1].DbKind == Database.DbTypes.Access)
+            if (m_dbWork[1].DbKind == Database.DbTypes.MicrosoftAccess)
             {
                 MessageBox.Show("전환작업이 완료되었습니다.\n\n엑세스에서 [압축 및 복구]를 해야 됩니다.", "작업완료");
                 // For an Access target, the value held in DbIP is handed to the shell to open.
@@ -750,7 +748,7 @@ namespace ValtaVex
             }
         }
 
-        string GetMdbPath(MjApps _app)
+        internal string GetMdbPath(MjApps _app)
         {
             string path;
             // Only the two non-C/S apps have a fixed local database file. Any other app returns
