@@ -4,4 +4,5 @@
 set -eu
 cd "$(dirname "$0")"
 dotnet build ValtaVex.csproj -nologo -v q
+export MONO_IOMAP=all
 exec mono bin/Debug/ValtaVex.exe

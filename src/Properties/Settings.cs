@@ -12,6 +12,19 @@ namespace ValtaVex.Properties
             get { return defaultInstance; }
         }
 
+        /// <summary>
+        /// Sets every setting again before saving: Mono's settings provider writes a setting that
+        /// was not set in this run as empty.
+        /// </summary>
+        public override void Save()
+        {
+            foreach (SettingsProperty property in Properties)
+            {
+                this[property.Name] = this[property.Name];
+            }
+            base.Save();
+        }
+
         [UserScopedSetting, DefaultSettingValue("")]
         public string LoginID
         {
