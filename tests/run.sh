@@ -6,7 +6,7 @@
 set -eu
 cd "$(dirname "$0")/.."
 
-packages="mariadb-server mono-devel libmono-sqlite4.0-cil libmono-system-windows-forms4.0-cil xvfb xauth fonts-nanum"
+packages="mariadb-server mono-devel libmono-sqlite4.0-cil libmono-system-windows-forms4.0-cil sqlite3 xvfb xauth fonts-nanum"
 missing=""
 for p in $packages; do
     dpkg-query -W -f='${Status}' "$p" 2>/dev/null | grep -q "ok installed" || missing="$missing $p"
@@ -29,7 +29,7 @@ CREATE USER IF NOT EXISTS 'valtavex'@'localhost' IDENTIFIED BY 'valtavex';
 GRANT ALL ON *.* TO 'valtavex'@'localhost';
 SQL
 
-export MONO_IOMAP=all
+export MONO_IOMAP=all PATH="$PWD/stubs/shell:$PATH"
 dotnet build tests/ValtaVex.Tests.csproj -nologo -v q
 nuget_root=$(dotnet nuget locals global-packages --list | sed 's/^[^:]*: *//')
 mono "$nuget_root/xunit.runner.console/2.9.3/tools/net481/xunit.console.exe" tests/bin/Debug/ValtaVex.Tests.dll "$@"

@@ -1,6 +1,7 @@
 // Stand-in for the Windows-only Access engine (part of the MjLibWinform stand-in): the SQLite file
 // at the .mdb path runs the SQL that ValtaVex sends to Access. TRUNCATE deletes every row, & joins
-// text, and NOW, FORMAT, LEN and ISDATE work as in Access.
+// text, LEFT(text, n) takes the first n characters, an UPDATE of a join runs as SQLite's
+// UPDATE ... FROM, and NOW, FORMAT, LEN and ISDATE work as in Access.
 using System;
 using System.Globalization;
 using System.Text;
@@ -30,9 +31,27 @@ namespace MjLibWinform.DB
 
         private static readonly Regex Truncate = new Regex(@"^\s*TRUNCATE\s+(TABLE\s+)?", RegexOptions.IgnoreCase);
 
+        private static readonly Regex UpdateJoin = new Regex(
+            @"^\s*UPDATE\s+(\w+)\s+(?:AS\s+)?(\w+)\s+INNER\s+JOIN\s+(\w+)\s+(?:AS\s+)?(\w+)\s+ON\s+(.+?)\s+SET\s+(.+?)(?:\s+WHERE\s+(.+))?$",
+            RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
+        // LEFT is a keyword in SQLite, so LEFT(text, n) can't be a function there.
+        private static readonly Regex Left = new Regex(@"\bLEFT\s*\(\s*([^(),]+?)\s*,\s*(\d+)\s*\)", RegexOptions.IgnoreCase);
+
         public static string Translate(string sql)
         {
             sql = Truncate.Replace(sql, "DELETE FROM ");
+            sql = Left.Replace(sql, "SUBSTR($1, 1, $2)");
+            Match join = UpdateJoin.Match(sql);
+            if (join.Success)
+            {
+                // SET takes the target's columns unqualified; the join's condition joins the WHERE.
+                string target = join.Groups[2].Value + ".";
+                string set = Regex.Replace(join.Groups[6].Value, @"(^|,)\s*" + Regex.Escape(target), "$1 ", RegexOptions.IgnoreCase);
+                sql = string.Format("UPDATE {0} AS {1} SET{2} FROM {3} AS {4} WHERE ({5})", join.Groups[1].Value, join.Groups[2].Value,
+                    set, join.Groups[3].Value, join.Groups[4].Value, join.Groups[5].Value);
+                if (join.Groups[7].Success) sql += " AND (" + join.Groups[7].Value + ")";
+            }
             // & outside quoted text joins strings.
             var sb = new StringBuilder(sql.Length);
             bool quoted = false;
