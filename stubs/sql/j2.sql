@@ -1,6 +1,7 @@
 -- Stand-in for the source database of 천년경영 C/S (j2_<CS ID>), which the app itself creates and
 -- which is not here: only the tables and columns that ValtaVex reads, in a plain form that MariaDB
--- loads and that stubs/sql/ turns into the Access stand-in (SQLite) for 천년경영2.
+-- loads and that make-mdb.sh turns into the Access stand-in (SQLite) for 천년경영2.
+-- In MariaDB it goes into a database made with CHARACTER SET utf8mb4.
 
 CREATE TABLE officegroup (
   code INT NOT NULL,

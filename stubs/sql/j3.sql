@@ -1,7 +1,8 @@
 -- Stand-in for the target database of 천년경영3 C/S (j3_<CS ID>), which the app itself creates and
 -- which is not here: only the tables and columns that ValtaVex writes and reads, and the base rows
 -- of a new database that the conversion updates in place, in a plain form that MariaDB loads and
--- that stubs/sql/ turns into the Access stand-in (SQLite) for 천년경영3.
+-- that make-mdb.sh turns into the Access stand-in (SQLite) for 천년경영3.
+-- In MariaDB it goes into a database made with CHARACTER SET utf8mb4.
 
 CREATE TABLE office_category (
   code INT NOT NULL,

@@ -1,7 +1,6 @@
--- h1: seed rows for the SOURCE (j2) tables that h1's CV_ methods convert, plus the one options row
--- h1's code reads. Shared keys: customers '00001'..'00003', products '000000'..'000003',
--- offices 1/2, storehouses 1/2, employees '', '00', '01', '02', bankbook code 1 (and 2).
--- pclass codes used by products: '010101', '010102' (level 2); '0101' (level 1); '01' (level 0).
+-- A small source (천년경영 C/S, j2) for the tests: a few rows in every listed table, related as the
+-- conversion expects. Shared keys: customers '00001'..'00003', products '000000' (placeholder)
+-- ..'000003', offices and storehouses 1 and 2, employees '', '00', '01', '02', bankbook 1, card 1.
 
 INSERT INTO officegroup (code, name) VALUES
   (1, '본사그룹'),
@@ -72,11 +71,6 @@ INSERT INTO product_m (code, code2, classcode, name, norm, bcode, bcode2, bcode3
 
 INSERT INTO options (optname, optvalue) VALUES
   ('박스바코드사용', '0');
--- h2: seed rows for the SOURCE (j2) tables converted by h2's CV_ methods.
--- Shared keys: customers '00001','00002','00003'; products '000000' (placeholder), '000001'..'000003'
--- (h1 seeds product_m; '000003' is meant as the set product (bmanage 2) made of '000001' x2 + '000002' x1);
--- offices 1/2, storehouses 1/2 (h1's office_store: (1,1),(1,2),(2,2)); employees '', '00', '01', '02'; credit card 1.
--- Rows that the code deliberately skips are marked "-- skipped:" (they explain count differences).
 
 -- product_d (-> product_d; joined to source product_m, so '000001'/'000002' must exist there)
 INSERT INTO product_d (pcode, ocode, buyprice, saleprice, baseprice, salecharge, pointrate, loadplace, safeqnt, safeqntmax) VALUES
@@ -119,13 +113,13 @@ INSERT INTO special_price (code, pcode, part, ccode, amount, sdate, edate, bigo,
   (2, '000002', 0, '00003', 550, '2024-02-01', '1900-01-01', '매입단가', '2024-01-30 09:00:00');
 
 -- crcard (-> credit_card + account_cust 'XC0001', 'XC0002'). For the biztype split, receive/payment
--- (h3) may use type 5 with subcode '1' (receive and payment -> extra biztype-0 copy) or '2'.
+-- may use type 5 with subcode '1' (receive and payment -> extra biztype-0 copy) or '2'.
 INSERT INTO crcard (code, name, fee, setday, hidden) VALUES
   (1, 'BC카드', 1.5, 5, 0),
   (2, '국민카드', 2.0, 10, 0);
 
 -- billnote (-> billnote). receive/payment rows of type 2,3,4 must use one of these codes as subcode
--- (CheckIntegrity_ReceiveBillnote); h3's receive code 3 uses 'B0001'. Second row: publish_type 1 -> billtype 4.
+-- (CheckIntegrity_ReceiveBillnote); receive code 3 uses 'B0001'. Second row: publish_type 1 -> billtype 4.
 INSERT INTO billnote (code, ocode, part, `type`, publish_type, amount, publisher, issuedate, expiredate, backsign, ccode, dealdate, hidden, bigo, outtype, outdate, outamount, outbigo) VALUES
   ('B0001', 1, 1, 1, 0, 1000000, '(주)한빛상사', '2024-01-10', '2024-04-10', '', '00001', '2024-01-15', 0, '받을어음', 0, '1900-01-01', 0, ''),
   ('B0002', 1, 0, 1, 1, 500000, '당사', '2024-02-01', '2024-05-01', '', '00003', '2024-02-01', 0, '전자어음 발행', 1, '2024-05-01', 500000, '만기결제');
@@ -136,33 +130,23 @@ INSERT INTO custprodmatch (ccode, pcode, btype, lastmodify) VALUES
   ('00001', '000002', 1, '2024-01-05 09:00:00'),
   ('00003', '000002', 0, '2024-01-05 09:00:00');
 
--- custpclassmatch (-> customer_x_product_category); pccode = h1's pclass codes ('01' level 0, '010101' level 2)
+-- custpclassmatch (-> customer_x_product_category); pccode = pclass codes ('01' level 0, '010101' level 2)
 INSERT INTO custpclassmatch (ccode, pccode, btype) VALUES
   ('00002', '01', 1),
   ('00002', '010101', 1);
 
 -- constrt (-> constrt + customer_x_constrt + constrt_begin_balance); charge = employee code; no code 0 row
--- (the target keeps its own code-0 row, see h2_notes.md)
+-- (the target keeps its own code-0 row)
 INSERT INTO constrt (code, ocode, constname, startdate, overdate, bigo, charge, charge2, zipcode, addr1, addr2, con_tel, con_fax, ccode) VALUES
   (1, 1, '한빛빌딩 신축공사', '2024-03-01', '1900-01-01', '', '01', '박현장', '06234', '서울특별시 강남구 테헤란로 100', '공사현장 1동', '010-1234-5678', '02-555-1234', '00001'),
   (2, 2, '대명아파트 보수공사', '2024-05-01', '2024-09-30', '준공', '02', '이소장', '48058', '부산광역시 해운대구 센텀중앙로 50', '', '010-9876-5432', '', '00002');
 
--- taxlist_m (-> sale_tax_m for part 1, buy_tax_m for part 0). 'T0001'/'T0002' are the rows h3's taxlist_d /
--- sale / buy seeds refer to (same values as in h3_seed.sql's reference comment); 'T0003' has no lines.
+-- taxlist_m (-> sale_tax_m for part 1, buy_tax_m for part 0). 'T0001'/'T0002' are the rows that taxlist_d /
+-- sale / buy refer to; 'T0003' has no lines.
 INSERT INTO taxlist_m (code, part, ocode, taxsn, bookno, issueno, immd, taxtype, ccode, issuedate, blank, bigo, recved, iscard, etaxpubcode, cng_reason) VALUES
   ('T0001', 1, 1, 0, 1, 1, 0, 1, '00001', '2024-01-15', 4, '', 1, 0, '', ''),
   ('T0002', 0, 1, 0, 0, 0, 0, 1, '00003', '2024-01-10', 5, '', 0, 0, '', ''),
   ('T0003', 1, 2, 0, 1, 2, 1, 1, '00002', '2024-02-29', 4, '2월분 매출', 0, 1, '20240229-41000000-00000001', '');
--- h3: seed rows for the SOURCE (j2) tables converted by CV_sale_tax_d, CV_sale_m, CV_sale_d_set,
--- CV_buy_m, CV_receive, CV_payment, CV_estimate_m.
--- Relies on (from other helpers): taxlist_m 'T0001' (part 1, sale) and 'T0002' (part 0, buy);
--- customer '00001','00002','00003'; product_m '000001','000002','000003' with taxmode set;
--- local_user '', '00', '01', '02'; office 1; storehouse 1; bankbook 1; crcard code 1 (-> credit_card
--- nidx 1, biztype 1, remarks '1'); billnote 'B0001'.
--- Reference only (taxlist_m is seeded by another helper); rows matching the lines below would be:
--- INSERT INTO taxlist_m (code, part, ocode, taxsn, bookno, issueno, immd, taxtype, ccode, issuedate, blank, bigo, recved, iscard, etaxpubcode, cng_reason) VALUES
---   ('T0001', 1, 1, 0, 1, 1, 0, 1, '00001', '2024-01-15', 4, '', 1, 0, '', ''),
---   ('T0002', 0, 1, 0, 0, 0, 0, 1, '00003', '2024-01-10', 5, '', 0, 0, '', '');
 
 -- Tax invoice lines: T0001 (sale invoice) matches sale 1+2, T0002 (buy invoice) matches buy 1+2.
 INSERT INTO taxlist_d (code, seq, dealdate, pname, unit, qnt, price, amount, tax, pbigo) VALUES
@@ -211,16 +195,10 @@ INSERT INTO payment (code, type, ocode, dealdate, ccode, amount, dc, fee, savepo
 INSERT INTO estimate_m (code, estidate, derivedate, ccode, ocode, refer, title, amount, validate, paytype, vattype, state, gcode, bigo, extra1, extra2) VALUES
   (1, '2024-03-05', '2024-03-12', '00002', 1, '박과장', '3월 납품 견적', 55000, '견적일로부터 30일', '현금', 0, 0, 1, '', '', ''),
   (2, '2024-03-20', '2024-03-27', '00001', 1, '이대리', '세트상품 견적', 33000, '견적일로부터 15일', '카드', 2, 1, 1, '면세 품목 포함', '', '');
--- h4 seed rows for the SOURCE (j2) tables converted by DbConvertWork.9-12.cs.
--- Shared keys: customers '00001'..'00003', products '000001'..'000003' (+ '000000'),
--- offices/storehouses 1 and 2, employees '', '00', '01', '02', bankbook 1, credit card 1.
--- estimate_m is seeded by h3 with codes 1 and 2 (not 'E0001','E0002' as briefed), so estimate_d
--- uses mcode 1 and 2. product_m / customer rows (taxmode, packqnt) come from h1:
--- '000001' 콜라 500ml (taxmode 1, packqnt 24), '000002' 사이다 500ml (1, 20), '000003' 음료 선물세트 (0, 1).
 
 -- estimate_d: every pcode must exist in j2 product_m (INNER JOIN, 9.cs:186), every mcode in
 -- estimate_m (else the whole table stops, 9.cs:230-234). amount/vat are DOUBLE, never NULL.
--- Estimate 1 (h3: 55000, 과세): 24000+2400 + 26000+2600. Estimate 2 (h3: 33000, 면세): 33000+0.
+-- Estimate 1 (55000, 과세): 24000+2400 + 26000+2600. Estimate 2 (33000, 면세): 33000+0.
 INSERT INTO estimate_d (mcode, seq, pcode, pname, pnorm, unit, qnt, price, amount, vat, dtlbigo) VALUES
 (1, 1, '000001', '콜라 500ml', '500ml', 'EA', 24, 1000, 24000, 2400, ''),
 (1, 2, '000002', '사이다 500ml', '500ml', 'EA', 20, 1300, 26000, 2600, '행사가'),
