@@ -157,7 +157,7 @@ namespace Microsoft.Office.Interop.Access.Dao
             Name = name;
         }
 
-        public string Name { get; private set; }
+        internal string Name { get; private set; }
         internal bool IsAssigned { get; private set; }
 
         public object Value
