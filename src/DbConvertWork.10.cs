@@ -322,8 +322,8 @@ namespace ValtaVex {
             // 출고수량은 있는데 출고일자가 없으면 출고이력에서 합산한다.
             if(delQty != 0 && dealDate == string.Empty) {
                 // 출고이력테이블에서
-                foreach(DataRow r in dtFrom2.Select(string.Format("ordno = {0} AND parentseq = {1}", _dtRow["ordno"],
-                        _dtRow["seq"]))) {
+                foreach(DataRow r in dtFrom2.Select(string.Format("ordno = {0} AND parentseq = {1} AND `part` = {2}", _dtRow["ordno"],
+                        _dtRow["seq"], _dtRow["part"]))) {
                     delQty = Convert.ToDouble(r["delqnt"]);
                     switch(Convert.ToSByte(r["deltype"])) {
                         case 1: // 출고

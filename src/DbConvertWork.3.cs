@@ -850,9 +850,8 @@ namespace ValtaVex
             if (!Ready(_listItem, string.Empty, @"code"))
                 return false;
 
-            // One source row counts as nothing to convert, the same as in the other tables that
-            // skip code 1.
-            if (_listItem.FromDataCount == 1)
+            // Every source customer is read below, so only an empty source has nothing to convert.
+            if (_listItem.FromDataCount == 0)
                 return true;
 
             using (DataTable dtFrom = m_fromDB.GetDataTable(@"SELECT * FROM " + _listItem.FromTableName + " ORDER BY code", true))

@@ -647,7 +647,7 @@ namespace ValtaVex {
             // The placeholder product needs an existing level-2 category. If none exists, the
             // product conversion stops here.
             object objV1 = m_toDB.ExecuteScalarObject("SELECT MIN(code) FROM product_category WHERE lv = 2");
-            if (objV1 == null) {
+            if (objV1 == null || objV1 == DBNull.Value) {
                 m_frmMain.AddLog("[ERR] 상품소분류 최소값을 구할 수 없습니다.");
                 return false;
             }

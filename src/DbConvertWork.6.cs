@@ -661,7 +661,7 @@ namespace ValtaVex
             Progress1.Maximum = _listItem.FromDataCount * 2;
 
             using (DataTable dtFrom = m_fromDB.GetDataTable(
-                "SELECT * FROM " + _listItem.FromTableName + " ORDER BY code", true))
+                "SELECT * FROM " + _listItem.FromTableName + " WHERE code > 0 ORDER BY code", true))
             {
                 if (dtFrom.Rows.Count == 0)
                 {

@@ -694,6 +694,7 @@ namespace ValtaVex
                 double total = (double)row["amount"] + (double)row["dc"] + (double)row["usepoint"];
 
                 rs.AddNew();
+                rs.Fields["nidx"].Value = Convert.ToInt32(row["code"]);
                 rs.Fields["ocode"].Value = Convert.ToInt32(row["ocode"]);
                 rs.Fields["dealdate"].Value = row["dealdate"];
                 rs.Fields["ccode"].Value = GetCustomerCode(row["ccode"]);
@@ -714,10 +715,13 @@ namespace ValtaVex
                 rs.Fields["expiredate"].Value = GetDateEmptyToNull(row["expiredate"]);
                 rs.Fields["charge_code"].Value = GetEmployeeCode(row["charge"]);
                 rs.Fields["remarks"].Value = row["bigo"];
+                rs.Fields["dealidx"].Value = GetSaleRowByDeallistno(row["deallistno"]);
                 // ocode and gcode are converted to Int32 before assignment. DBNull or non-numeric
                 // values throw.
                 rs.Fields["gcode"].Value = Convert.ToInt32(row["gcode"]);
                 rs.Fields["input_type"].Value = GetInputType(row["input_type"]);
+                rs.Fields["cancel_flag"].Value = row["cancel_flag"];
+                rs.Fields["ret_pair_nidx"].Value = row["ret_pair_code"];
                 rs.Fields["data_created"].Value = DateTime.Now;
                 rs.Fields["data_creator"].Value = GetEmployeeCode(row["regucode"]);
                 rs.Fields["data_updater"].Value = GetEmployeeCode(row["regucode"]);

@@ -313,6 +313,8 @@ namespace ValtaVex
                     if (rowMst == null)
                     {
                         m_frmMain.AddLog(String.Format("[ERR] 견적서 마스터번호 매칭실패! 견적번호: {0}", thisMcode));
+                        rst.Close();
+                        daoWorkFinish();
                         return false;
                     }
 

@@ -146,9 +146,9 @@ namespace ValtaVex
             }
             catch (Exception ex)
             {
-                // An exception inside the converter arrives wrapped, so the message shown is
-                // usually the reflection wrapper's text rather than the inner cause.
-                MessageBox.Show(ex.Message, "ConvertMatch Error(" + _listItem.ToTableName + ")");
+                // An exception inside the converter arrives wrapped by reflection, so the inner
+                // cause is shown.
+                MessageBox.Show((ex.InnerException ?? ex).Message, "ConvertMatch Error(" + _listItem.ToTableName + ")");
                 return false;
             }
             if (result)

@@ -179,6 +179,8 @@ namespace ValtaVex
             if (IsValid(isEstimateMode: true) == false)
             {
                 AddLog("유효성 검사 실패!");
+                if (m_dbWork[0] != null) m_dbWork[0].Close();
+                if (m_dbWork[1] != null) m_dbWork[1].Close();
                 return;
             }
             AddLog("유효성 검사 완료");

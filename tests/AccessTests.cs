@@ -64,6 +64,7 @@ namespace ValtaVex.Tests
         public void CsToAccessWritesThroughDao()
         {
             TestDb.Create("j2_ac1", "stubs/sql/j2.sql", "tests/data/j2_seed.sql");
+            TestDb.Execute("j2_ac1", "UPDATE receive SET cancel_flag = code % 2, ret_pair_code = code - 1, code = code + 10");
             MakeMdb(J3Mdb, "stubs/sql/j3.sql");
             using (var main = new MainWindow())
             {
@@ -75,6 +76,7 @@ namespace ValtaVex.Tests
             Assert.Equal("0,1,2,3", Column(J3Mdb, "SELECT code FROM employees ORDER BY code"));
             Assert.Equal("000001,000002,000003", Column(J3Mdb, "SELECT p.code1 FROM sale_d d JOIN product_m p ON p.code = d.pcode ORDER BY d.midx, d.seq"));
             Assert.Equal("240203000199", Column(J3Mdb, "SELECT dealnum FROM sale_m WHERE midx = 2"));
+            Assert.Equal("11:1:1:0,12:-:0:1,13:-:1:2", Column(J3Mdb, "SELECT nidx || ':' || IFNULL(dealidx, '-') || ':' || cancel_flag || ':' || ret_pair_nidx FROM receive ORDER BY nidx"));
             Assert.Equal("0", Column(J3Mdb, "SELECT COUNT(*) FROM pragma_table_info('sale_d') WHERE name = 'j2_code'"));
         }
 

@@ -61,6 +61,29 @@ namespace ValtaVex.Tests
         }
 
         [Fact]
+        public void SingleCustomerAndOwnBaseRowsAreKeptAndAMissingCategoryStops()
+        {
+            TestDb.Create("j2_cv5", "stubs/sql/j2.sql");
+            TestDb.Create("j3_cv5", "stubs/sql/j3.sql");
+            TestDb.Execute("j2_cv5", "INSERT INTO customer (code, gcode, part, ocode, compname, salestop, bankcode) VALUES ('00001', 1, 1, 1, '한빛유통', 0, 0);" +
+                "INSERT INTO constrt (code, ocode, constname, ccode) VALUES (0, 1, '', '00001'), (1, 1, '한빛빌딩 신축공사', '00001')");
+            using (var main = new MainWindow())
+            {
+                main.Pick(true, true, "cv5", "cv5");
+                main.CheckOnly("customer", "constrt");
+                main.Click("btnStart");
+                Assert.Equal("전환작업이 완료되었습니다.", main.Dialogs.Texts.Last());
+
+                main.CheckOnly("product_m");
+                main.Click("btnStart");
+                Assert.Contains("[ERR] 상품소분류 최소값을 구할 수 없습니다.", main.Log);
+                Assert.Equal("자료 전환을 취소 또는 실패했습니다!", main.Dialogs.Texts.Last());
+            }
+            Assert.Equal("00001", Column("j3_cv5", "SELECT code1 FROM customers"));
+            Assert.Equal("0:,1:한빛빌딩 신축공사", Column("j3_cv5", "SELECT CONCAT(code, ':', const_name) FROM constrt ORDER BY code"));
+        }
+
+        [Fact]
         public void EstimateCountsEverySourceRow()
         {
             MakeDatabases("cv3");
