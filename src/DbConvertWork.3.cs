@@ -605,7 +605,7 @@ namespace ValtaVex
             // five digits.
             if (m_toDB.DataBaseKind == Database.DbTypes.MySQL)
             { 
-                sb.Append(@" SELECT CONCAT('XB', LPAD(a.nidx, 4, '0')), a.ocode, TRIM(CONCAT(b.bankalias, ' ', a.name)), a.acntnumber, a.hidden, 2, a.nidx FROM bankbook a");
+                sb.Append(@" SELECT CONCAT('XB', LPAD(a.nidx, GREATEST(LENGTH(a.nidx), 4), '0')), a.ocode, TRIM(CONCAT(b.bankalias, ' ', a.name)), a.acntnumber, a.hidden, 2, a.nidx FROM bankbook a");
             }
             else
             {

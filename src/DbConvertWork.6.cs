@@ -91,7 +91,7 @@ namespace ValtaVex
             }
 
             // This runs after the biztype split, so the copied card rows also get an account_cust
-            // entry. nidx is given a prefix and padded to four digits. For example, nidx 7 becomes
+            // entry. nidx is given a prefix and padded to at least four digits. For example, nidx 7 becomes
             // "XC0007".
             ccDt.Clear();
             ccDt.Append("INSERT INTO account_cust");
@@ -101,7 +101,7 @@ namespace ValtaVex
             if (m_toDB.DataBaseKind == Database.DbTypes.MySQL)
             {
                 ccDt.Append(
-                    " SELECT CONCAT('XC', LPAD(nidx, 4, '0')), ocode, name, cardnumber, biztype, hidden, 3, nidx FROM credit_card"
+                    " SELECT CONCAT('XC', LPAD(nidx, GREATEST(LENGTH(nidx), 4), '0')), ocode, name, cardnumber, biztype, hidden, 3, nidx FROM credit_card"
                     );
             }
             else
