@@ -9,11 +9,11 @@ using Database = MjLibWinform.DB.Database;
 namespace ValtaVex
 {
     /// <summary>
-    /// DBのデータ変換処理クラス
+    /// Data conversion class for the database
     /// </summary>
     partial class DbConvertWork
     {
-        /// <summary>A社仕入伝票移行処理</summary>
+        /// <summary>Purchase slip migration</summary>
         private bool CV_buy_m_ADO(DataTable dtFrom, ref int cntMidx)
         {
             StringBuilder sb = new StringBuilder();
@@ -32,7 +32,7 @@ namespace ValtaVex
             int ocode;
             int seq = 0;
 
-            // ﾍｯﾀﾞ移行
+            // Header migration
             for (int i = 0; i < dtFrom.Rows.Count; i++)
             {
                 row = dtFrom.Rows[i];
@@ -48,7 +48,7 @@ namespace ValtaVex
                 // dtFrom, or one slip yields several headers.
                 if ((dealdate == none) && (ocode == nonei) && (deallistno == none_null) && (ccode == none_ex))
                 {
-                    // 同じならCONTINUE
+                    // Same key, so continue
                     Progress1.Increment(1);
                     continue;
                 }
@@ -102,7 +102,7 @@ namespace ValtaVex
                     (sb2.Length > SQL_MAX_PACKET) ||
                     !m_useMultiInsert)
                 {
-                    // 複合INSERTしない
+                    // No multi-row INSERT
                     if (sb2.ToString() != "INSERT INTO buy_m (dealdate, dealseq, dealnum, ccode, ocode, input_type, receipt_yn, data_created, data_creator, data_updater) VALUES (")
                     {
                         if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0) return false;
@@ -129,7 +129,7 @@ namespace ValtaVex
             // detail pass is then not run.
             if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0) return false;
 
-            // ﾊﾟｲ移行
+            // Detail migration
             sb2.Clear();
             sb2.Append("INSERT INTO buy_d (midx, seq, pcode, pname, pnorm, qty, price, sup_amt, vat, dc, tot_amt, tax_type, scode, charge_code, gcode, box_qty, pce_qty, input_type, remarks, taxno, data_created, data_creator, data_updater, j2_code) VALUES (");
 
@@ -241,7 +241,7 @@ namespace ValtaVex
                     (sb2.Length > SQL_MAX_PACKET) ||
                     !m_useMultiInsert)
                 {
-                    // 複合INSERTしない
+                    // No multi-row INSERT
                     if (sb2.ToString() != "INSERT INTO buy_d (midx, seq, pcode, pname, pnorm, qty, price, sup_amt, vat, dc, tot_amt, tax_type, scode, charge_code, gcode, box_qty, pce_qty, input_type, remarks, taxno, data_created, data_creator, data_updater, j2_code) VALUES (")
                     {
                         if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0) return false;
@@ -268,7 +268,7 @@ namespace ValtaVex
             return true;
         }
 
-        /// <summary>A社仕入伝票移行処理</summary>
+        /// <summary>Purchase slip migration</summary>
         private bool CV_buy_m_DAO(DataTable dtFrom, TableListItem _listItem ,ref int cntMidx)
         {
             // DAO writes are bracketed by daoWorkBegin and daoWorkFinish. An exception in between
@@ -284,7 +284,7 @@ namespace ValtaVex
             int ocode;
             int seq = 0;
 
-            // ﾍｯﾀﾞ移行
+            // Header migration
             Recordset rs = m_toDao.OpenRecordset(_listItem.ToTableName);
 
             for (int i = 0; i < dtFrom.Rows.Count; i++)
@@ -300,7 +300,7 @@ namespace ValtaVex
                 // must keep each slip's lines together.
                 if ((dealdate == none) && (ocode == nonei) && (deallistno == none_null) && (ccode == none_ex))
                 {
-                    // 同じならCONTINUE
+                    // Same key, so continue
                     Progress1.Increment(1);
                     continue;
                 }
@@ -449,7 +449,7 @@ namespace ValtaVex
             return true;
         }
 
-        /// <summary>入金伝票移行処理</summary>
+        /// <summary>Receipt slip migration</summary>
         private bool CV_receive(TableListItem _listItem)
         {
             // Ready must succeed before anything is read. With no source rows the step counts as
@@ -466,12 +466,12 @@ namespace ValtaVex
                 // SQL text.
                 if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
-                    // マスターデータベース登録処理(DAO)
+                    // Master database registration (DAO)
                     if (CV_receive_DAO(dtFrom, _listItem) == false) return false;
                 }
                 else
                 {
-                    // マスターデータベース登録処理(ADO)
+                    // Master database registration (ADO)
                     if (CV_receive_ADO(dtFrom) == false) return false;
                 }
             }
@@ -479,7 +479,7 @@ namespace ValtaVex
             return true;
         }
 
-        /// <summary>入金伝票移行処理</summary>
+        /// <summary>Receipt slip migration</summary>
         private bool CV_receive_ADO(DataTable dtFrom)
         {
             StringBuilder sb = new StringBuilder();
@@ -598,7 +598,7 @@ namespace ValtaVex
                     (sb2.Length > SQL_MAX_PACKET) ||
                     !m_useMultiInsert)
                 {
-                    // 複合INSERTしない
+                    // No multi-row INSERT
                     if (sb2.ToString() != "INSERT INTO receive (nidx, ocode, dealdate, ccode, dealtype, amount, dc, total, fee, savepoint, usepoint, subcode, submemo, billnote_code, card_code, bankbook_code, expiredate, charge_code, remarks, dealidx, gcode, input_type, cancel_flag, ret_pair_nidx, data_created, data_creator, data_updater, userstype) VALUES (")
                     {
                         if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0) return false;
@@ -625,7 +625,7 @@ namespace ValtaVex
             return true;
         }
 
-        /// <summary>入金伝票移行処理</summary>
+        /// <summary>Receipt slip migration</summary>
         private bool CV_receive_DAO(DataTable dtFrom, TableListItem _listItem)
         {
             daoWorkBegin();
@@ -738,7 +738,7 @@ namespace ValtaVex
             return true;
         }
 
-        /// <summary>支払伝票移行処理</summary>
+        /// <summary>Payment slip migration</summary>
         private bool CV_payment(TableListItem _listItem)
         {
             // Ready must succeed first. With no source rows the step counts as done.
@@ -751,12 +751,12 @@ namespace ValtaVex
 
                 if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
-                    // マスターデータベース登録処理(DAO)
+                    // Master database registration (DAO)
                     if (CV_payment_DAO(dtFrom, _listItem) == false) return false;
                 }
                 else
                 {
-                    // マスターデータベース登録処理(ADO)
+                    // Master database registration (ADO)
                     if (CV_payment_ADO(dtFrom) == false) return false;
                 }
             }
@@ -764,7 +764,7 @@ namespace ValtaVex
             return true;
         }
 
-        /// <summary>支払伝票移行処理</summary>
+        /// <summary>Payment slip migration</summary>
         private bool CV_payment_ADO(DataTable dtFrom)
         {
             StringBuilder sb = new StringBuilder();
@@ -867,7 +867,7 @@ namespace ValtaVex
                     (sb2.Length > SQL_MAX_PACKET) ||
                     !m_useMultiInsert)
                 {
-                    // 複合INSERTしない
+                    // No multi-row INSERT
                     if (sb2.ToString() != "INSERT INTO payment (ocode, dealdate, ccode, dealtype, amount, dc, total, fee, savepoint, usepoint, subcode, submemo, billnote_code, card_code, bankbook_code, expiredate, charge_code, remarks, gcode, input_type, data_created, data_creator, data_updater, userstype) VALUES (")
                     {
                         if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0) return false;
@@ -894,7 +894,7 @@ namespace ValtaVex
             return true;
         }
 
-        /// <summary>支払伝票移行処理</summary>
+        /// <summary>Payment slip migration</summary>
         private bool CV_payment_DAO(DataTable dtFrom, TableListItem _listItem)
         {
             daoWorkBegin();
@@ -999,12 +999,12 @@ namespace ValtaVex
             return true;
         }
 
-        /// <summary>仮見積り処理</summary>
+        /// <summary>Provisional estimate processing</summary>
         private bool CV_estimate_m(TableListItem _listItem)
         {
             StringBuilder sb = new StringBuilder();
 
-            //見積明細は先に全削除
+            //Delete all estimate details first
             TruncateForce("estimate_d");
 
             if (Ready(_listItem, string.Empty, "midx") == false) return false;
@@ -1017,17 +1017,17 @@ namespace ValtaVex
 
                 if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
-                    // マスターデータベース登録処理(DAO)
+                    // Master database registration (DAO)
                     if (CV_estimate_m_DAO(dtFrom, _listItem) == false) return false;
                 }
                 else
                 {
-                    // マスターデータベース登録処理(ADO)
+                    // Master database registration (ADO)
                     if (CV_estimate_m_ADO(dtFrom) == false) return false;
                 }
             }
 
-            // 見積書の会社名が空欄は得意先マスターから取得
+            // Where the estimate's company name is blank, take it from the customer master
             sb.Clear();
             // This must run after the headers are inserted. Estimates whose company name is empty
             // take the name, phone, fax and email from the matching customer. Its affected-row

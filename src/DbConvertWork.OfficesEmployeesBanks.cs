@@ -846,7 +846,6 @@ namespace ValtaVex
 
             StringBuilder sb = new StringBuilder();
 
-            // This is the only table whose Ready call passes "code" as its third argument.
             if (!Ready(_listItem, string.Empty, @"code"))
                 return false;
 

@@ -9,7 +9,7 @@ namespace ValtaVex
 {
     partial class DbConvertWork
     {
-        #region 商品マスタ
+        #region Product master
         /// <summary>
         /// Builds product_m rows from the source product table and writes them as SQL INSERTs,
         /// batching several rows into one statement only for MySQL with multi-insert enabled.
@@ -94,7 +94,7 @@ namespace ValtaVex
                 if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
                     sb2.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
-                    // 最初の１行目の場合は、今のところは問題もないので何もしない。
+                    // On the first row nothing is queued yet, so nothing is done.
                     if (sb2.ToString() != sql1)
                     {
                         // Flushes the rows queued so far. The current row is not yet in sb2; it is
@@ -123,7 +123,7 @@ namespace ValtaVex
                 Progress1.Increment(1);
             }
 
-            // 終了前に最後の処理を行う。
+            // Sends the last batch before finishing.
             if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0)
             {
                 return false;
@@ -249,7 +249,7 @@ namespace ValtaVex
                 if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
                     sb2.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
-                    // 最初の１行目の場合は、今のところは問題もないので何もしない。
+                    // On the first row nothing is queued yet, so nothing is done.
                     if (sb2.ToString() != sql1)
                     {
                         if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0)
@@ -272,7 +272,7 @@ namespace ValtaVex
                 Progress1.Increment(1);
             }
 
-            // 終了前に最後の処理を行う。
+            // Sends the last batch before finishing.
             if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0)
             {
                 return false;
@@ -324,7 +324,7 @@ namespace ValtaVex
         }
         #endregion
 
-        #region セット商品構成
+        #region Set product components
         /// <summary>
         /// Converts set-product component rows, ordered by parent code then sequence so children
         /// are written in their set order.
@@ -423,7 +423,7 @@ namespace ValtaVex
                 if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
                     sb2.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
-                    // 最初の１行目の場合は、今のところは問題もないので何もしない。
+                    // On the first row nothing is queued yet, so nothing is done.
                     if (sb2.ToString() != sql1)
                     {
                         if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0)
@@ -446,7 +446,7 @@ namespace ValtaVex
                 Progress1.Increment(1);
             }
 
-            // 終了前に最後の処理を行う。
+            // Sends the last batch before finishing.
             if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0)
             {
                 return false;
@@ -456,7 +456,7 @@ namespace ValtaVex
         }
         #endregion
 
-        #region 【期首・棚卸繰越・仕入調整】
+        #region Opening stock, stocktake carry-over, purchase adjustment
         /// <summary>
         /// Converts opening stock. Only rows with yyyymm '000000' and a non-zero quantity are
         /// taken, so zero-quantity opening lines are not carried over.
@@ -558,7 +558,7 @@ namespace ValtaVex
                 if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
                     sb2.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
-                    // 最初の１行目の場合は、今のところは問題もないので何もしない。
+                    // On the first row nothing is queued yet, so nothing is done.
                     if (sb2.ToString() != sql1)
                     {
                         if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0)
@@ -581,7 +581,7 @@ namespace ValtaVex
                 Progress1.Increment(1);
             }
 
-            // 終了前に最後の処理を行う。
+            // Sends the last batch before finishing.
             if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0)
             {
                 return false;
@@ -591,7 +591,7 @@ namespace ValtaVex
         }
         #endregion
 
-        #region 【カレント在庫】
+        #region Current stock
         /// <summary>
         /// Converts current stock. Rows with zero quantity are skipped, so an absent row means zero
         /// stock.
@@ -686,7 +686,7 @@ namespace ValtaVex
                 if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
                     sb2.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
-                    // 最初の１行目の場合は、今のところは問題もないので何もしない。
+                    // On the first row nothing is queued yet, so nothing is done.
                     if (sb2.ToString() != sql1)
                     {
                         if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0)
@@ -709,7 +709,7 @@ namespace ValtaVex
                 Progress1.Increment(1);
             }
 
-            // 終了前に最後の処理を行う。
+            // Sends the last batch before finishing.
             if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0)
             {
                 return false;
@@ -719,7 +719,7 @@ namespace ValtaVex
         }
         #endregion
 
-        #region 得意先・事業部別単価
+        #region Prices by customer and division
         /// <summary>
         /// Converts multi-level prices ordered by code. The source part column becomes biztype.
         /// </summary>
@@ -788,7 +788,7 @@ namespace ValtaVex
                 if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
                     sb2.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
-                    // 最初の１行目の場合は、今のところは問題もないので何もしない。
+                    // On the first row nothing is queued yet, so nothing is done.
                     if (sb2.ToString() != sql1)
                     {
                         if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0)
@@ -811,7 +811,7 @@ namespace ValtaVex
                 Progress1.Increment(1);
             }
 
-            // 終了前に最後の処理を行う。
+            // Sends the last batch before finishing.
             if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0)
             {
                 return false;
@@ -854,7 +854,7 @@ namespace ValtaVex
         }
         #endregion
 
-        #region 特売
+        #region Special sale
         /// <summary>
         /// Converts special discounts. Source amount is stored as dc, and start and end dates pass
         /// through GetDate1900ToNull.
@@ -923,7 +923,7 @@ namespace ValtaVex
                 if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
                     sb2.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
-                    // 最初の１行目の場合は、今のところは問題もないので何もしない。
+                    // On the first row nothing is queued yet, so nothing is done.
                     if (sb2.ToString() != sql1)
                     {
                         if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0)
@@ -946,7 +946,7 @@ namespace ValtaVex
                 Progress1.Increment(1);
             }
 
-            // 終了前に最後の処理を行う。
+            // Sends the last batch before finishing.
             if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0)
             {
                 return false;
@@ -990,7 +990,7 @@ namespace ValtaVex
         }
         #endregion
 
-        #region 得意先単価
+        #region Customer prices
         /// <summary>
         /// Converts customer-specific prices. Source amount is stored as price here, unlike
         /// special_dc where the same column becomes dc.
@@ -1061,7 +1061,7 @@ namespace ValtaVex
                 if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
                     sb2.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
-                    // 最初の１行目の場合は、今のところは問題もないので何もしない。
+                    // On the first row nothing is queued yet, so nothing is done.
                     if (sb2.ToString() != sql1)
                     {
                         if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0)
@@ -1084,7 +1084,7 @@ namespace ValtaVex
                 Progress1.Increment(1);
             }
 
-            // 終了前に最後の処理を行う。
+            // Sends the last batch before finishing.
             if (m_toDB.ExecuteNonQuery(sb2.ToString()) <= 0)
             {
                 return false;

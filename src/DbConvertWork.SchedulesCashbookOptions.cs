@@ -166,7 +166,7 @@ namespace ValtaVex
                 if (fromTable.Rows.Count == 0)
                     return true;
 
-                // 데이터베이스 종류에 따라 다월별다른 방식으로 INSERT 작업 수행
+                // 데이터베이스 종류에 따라 다른 방식으로 INSERT 작업 수행
                 if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_schedules_DAO(fromTable, _listItem))
@@ -303,7 +303,7 @@ namespace ValtaVex
                 if (fromTable.Rows.Count == 0)
                     return true;
 
-                // 데이터베이스 종류에 따라 다월별다른 방식으로 INSERT 작업 수행
+                // 데이터베이스 종류에 따라 다른 방식으로 INSERT 작업 수행
                 if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_cashbook_accounts_DAO(fromTable, _listItem))
@@ -419,7 +419,7 @@ namespace ValtaVex
                 if (fromTable.Rows.Count == 0)
                     return true;
 
-                // 데이터베이스 종류에 따라 다월별다른 방식으로 INSERT 작업 수행
+                // 데이터베이스 종류에 따라 다른 방식으로 INSERT 작업 수행
                 if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_cashbook_DAO(fromTable, _listItem))
@@ -656,7 +656,7 @@ namespace ValtaVex
                 if (fromTable.Rows.Count == 0)
                     return true;
 
-                // 데이터베이스 종류에 따라 다월별다른 방식으로 INSERT 작업 수행
+                // 데이터베이스 종류에 따라 다른 방식으로 INSERT 작업 수행
                 if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                 {
                     if (!CV_ocustlink_DAO(fromTable, _listItem))
@@ -973,7 +973,7 @@ namespace ValtaVex
                         if (fromTable.Rows.Count == 0)
                             continue;
 
-                        // 데이터베이스 종류에 따라 다월별다른 방식으로 INSERT 작업 수행
+                        // 데이터베이스 종류에 따라 다른 방식으로 INSERT 작업 수행
                         if (m_toDB.DataBaseKind == Database.DbTypes.MicrosoftAccess)
                         {
                             if (!CV_aslist_m_DAO(fromTable, _listItem, ref zalvozo2midx))

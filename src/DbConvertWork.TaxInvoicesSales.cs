@@ -383,10 +383,10 @@ namespace ValtaVex
 
         #endregion
 
-        #region 매출 / 매입 (2/3)
+        #region 매출 / 매입
 
         /// <summary>
-        /// 2/3 매출 / 매입
+        /// 매출 / 매입
         /// </summary>
         private bool CV_sale_m(TableListItem _listItem)
         {
@@ -1003,7 +1003,7 @@ namespace ValtaVex
         }
 
         /// <summary>
-        /// 3 매입
+        /// 매입
         /// </summary>
         private bool CV_buy_m(TableListItem _listItem)
         {

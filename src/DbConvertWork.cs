@@ -467,7 +467,7 @@ namespace ValtaVex
             StringBuilder sql = new StringBuilder();
             string[] tables = new string[] { "payment", "receive" };
             string[] titles = new string[] { "출금전표", "입금전표" };
-            // Index i pairs tables, titles and dealTables, so the arrays must keep the same order
+            // Index i pairs tables and titles, so the arrays must keep the same order
             // and length of two.
             for (int i = 0; i < 2; i++)
             {
