@@ -4,6 +4,7 @@ using System.Text;
 using MjLibWinform.DB;
 using System.Data;
 using Microsoft.Office.Interop.Access.Dao;
+using DBCOMMON;
 using Database = MjLibWinform.DB.Database;
 
 namespace ValtaVex
@@ -823,7 +824,7 @@ namespace ValtaVex
                         break;
                     case 5:
                         // Card codes for payments are looked up with mode 0, where receipts use 1.
-                        card_code = GetCardCode(subcode, 0);
+                        card_code = GetCardCode(subcode, (sbyte)CardAcctGubun.Withdraw);
                         subcode = card_code.ToString();
                         break;
                     case 6:
@@ -950,7 +951,7 @@ namespace ValtaVex
                         break;
                     case 5:
                         // Card lookup here also uses mode 0, as the ADO payment path does.
-                        card_code = GetCardCode(subcode, 0);
+                        card_code = GetCardCode(subcode, (sbyte)CardAcctGubun.Withdraw);
                         subcode = card_code.ToString();
                         break;
                     case 6:

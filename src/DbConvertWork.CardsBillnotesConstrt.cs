@@ -228,8 +228,6 @@ namespace ValtaVex
         /// </summary>
         private bool CV_billnote(TableListItem _listItem)
         {
-            var sbSql = new StringBuilder();
-
             if (!Ready(_listItem, string.Empty, string.Empty))
             {
                 return false;
@@ -409,8 +407,6 @@ namespace ValtaVex
         /// </summary>
         private bool CV_customer_x_product(TableListItem _listItem)
         {
-            var sbSql = new StringBuilder();
-
             if (!Ready(_listItem, string.Empty, string.Empty))
             {
                 return false;
@@ -525,8 +521,6 @@ namespace ValtaVex
         /// </summary>
         private bool CV_customer_x_product_category(TableListItem _listItem)
         {
-            var sbSql = new StringBuilder();
-
             if (!Ready(_listItem, string.Empty, "nidx"))
             {
                 return false;
@@ -857,8 +851,6 @@ namespace ValtaVex
         /// </summary>
         private bool CV_sale_tax_m(TableListItem _listItem)
         {
-            var sbSql = new StringBuilder();
-
             // The buy and detail tables are cleared here because this step is what refills
             // buy_tax_m.
             TruncateForce("buy_tax_m");

@@ -317,7 +317,6 @@ namespace ValtaVex {
         }
 
         private bool CV_customer_begin_balance(TableListItem _listItem) {
-            StringBuilder sb = new StringBuilder();
             if (!Ready(_listItem, string.Empty, string.Empty)) {
                 return false;
             }
@@ -420,8 +419,6 @@ namespace ValtaVex {
         }
 
         private bool CV_product_category(TableListItem _listItem) {
-            StringBuilder sb = new StringBuilder();
-            
             // Product detail is cleared before product master, and both before categories, so no
             // product rows are left pointing at the replaced categories.
             TruncateForce("product_d");
@@ -542,8 +539,6 @@ namespace ValtaVex {
         }
 
         private bool CV_product_category_dc(TableListItem _listItem) {
-            StringBuilder sb = new StringBuilder();
-
             if (!Ready(_listItem, string.Empty, string.Empty)) {
                 return false;
             }
@@ -642,8 +637,6 @@ namespace ValtaVex {
         }
 
         private bool CV_product_m(TableListItem _listItem) {
-            StringBuilder sb = new StringBuilder();
-
             // The placeholder product needs an existing level-2 category. If none exists, the
             // product conversion stops here.
             object objV1 = m_toDB.ExecuteScalarObject("SELECT MIN(code) FROM product_category WHERE lv = 2");

@@ -700,7 +700,6 @@ namespace ValtaVex
         
         private bool CV_office_category(TableListItem _listItem)
         {
-            StringBuilder del = new StringBuilder();
             // Deletes only target categories with code > 0, so the row with code 0 and any below
             // it stay in place.
             if (!Ready(_listItem, "code > 0", string.Empty))
@@ -748,7 +747,7 @@ namespace ValtaVex
                 rs.Fields["code"].Value = Convert.ToInt32(dr["code"]) - 1;
                 rs.Fields["name"].Value = dr["name"];
                 rs.Fields["data_created"].Value = DateTime.Now;
-                rs.Update(1, false);
+                rs.Update((int)UpdateTypeEnum.dbUpdateRegular, false);
                                         
                 Progress1.Increment(1);
             }
@@ -917,7 +916,7 @@ namespace ValtaVex
                 rs.Fields["tax_charge_email"].Value = dr["etaxemail"];
 
                 rs.Fields["data_created"].Value = DateTime.Now;
-                rs.Update(1, false);
+                rs.Update((int)UpdateTypeEnum.dbUpdateRegular, false);
 
                 Progress1.Increment(1);
             }

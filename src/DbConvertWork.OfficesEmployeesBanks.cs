@@ -260,8 +260,6 @@ namespace ValtaVex
 
         private bool CV_office_x_storehouse(TableListItem _listItem)
         {
-            StringBuilder sb = new StringBuilder();
-
             if (!Ready(_listItem, string.Empty, string.Empty))
                 return false;
 
@@ -548,7 +546,6 @@ namespace ValtaVex
         private bool CV_bankbook(TableListItem _listItem)
         {
             StringBuilder sb = new StringBuilder();
-            StringBuilder sbSql = new StringBuilder();
 
             // bankbook_begin is emptied before Ready runs, so it is cleared even when the
             // conversion fails right after.
@@ -724,8 +721,6 @@ namespace ValtaVex
 
         private bool CV_customer_category(TableListItem _listItem)
         {
-            StringBuilder sb = new StringBuilder();
-
             // Ready filters on code > 0, but the rows read below are code > 1, so source code 1 is
             // never inserted.
             if (!Ready(_listItem, @"code > 0", string.Empty))
@@ -842,8 +837,6 @@ namespace ValtaVex
 
         private bool CV_customers(TableListItem _listItem)
         {
-            StringBuilder sbSql = new StringBuilder();
-
             StringBuilder sb = new StringBuilder();
 
             if (!Ready(_listItem, string.Empty, @"code"))

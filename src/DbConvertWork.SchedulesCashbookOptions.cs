@@ -146,8 +146,6 @@ namespace ValtaVex
         /// </summary>
         private bool CV_schedules(TableListItem _listItem)
         {
-            StringBuilder sbSql = new StringBuilder();
-
             if (!Ready(_listItem, string.Empty, "nidx"))
                 return false;
 
@@ -283,8 +281,6 @@ namespace ValtaVex
         /// </summary>
         private bool CV_cashbook_accounts(TableListItem _listItem)
         {
-            StringBuilder sbSql = new StringBuilder();
-
             // The section <> 2 filter passed to Ready is separate from the name filter in the
             // SELECT below.
             if (!Ready(_listItem, "`section` <> 2", "code"))
@@ -401,8 +397,6 @@ namespace ValtaVex
 
         private bool CV_cashbook(TableListItem _listItem)
         {
-            StringBuilder sbSql = new StringBuilder();
-
             if (!Ready(_listItem, string.Empty, "code"))
                 return false;
 
@@ -470,7 +464,7 @@ namespace ValtaVex
                     case 3:
                         iType = 1;
                         // If GetCardCode finds no code, GetValueOrDefault stores 0.
-                        toSubcode = GetCardCode(toSubcode, 2).GetValueOrDefault();
+                        toSubcode = GetCardCode(toSubcode, (sbyte)CardAcctGubun.Deposit).GetValueOrDefault();
                         break;
                     default: // 통장
                         iType = 0;
@@ -575,7 +569,7 @@ namespace ValtaVex
                         break;
                     case 3:
                         iType = 1;
-                        toSubcode = GetCardCode(toSubcode, 2).GetValueOrDefault();
+                        toSubcode = GetCardCode(toSubcode, (sbyte)CardAcctGubun.Deposit).GetValueOrDefault();
                         break;
                     default: // 통장
                         iType = 0;
@@ -636,8 +630,6 @@ namespace ValtaVex
 
         private bool CV_ocustlink(TableListItem _listItem)
         {
-            StringBuilder sbSql = new StringBuilder();
-
             // No sort key is passed and the SELECT has no ORDER BY, so rows arrive in whatever
             // order the source returns.
             if (!Ready(_listItem, string.Empty, string.Empty))
@@ -756,7 +748,7 @@ namespace ValtaVex
         // [환경설정]
         private bool CV_options()
         {
-            m_frmMain.AddLog(string.Format("options(환경설정) 전환중..."));
+            m_frmMain.AddLog("options(환경설정) 전환중...");
 
             string fromFilter = @"SELECT optname, optvalue FROM options WHERE optname IN ('수량소수점수', '단가소수점수', '금액소수점수', '다중단가계산기준')";
 
@@ -936,8 +928,6 @@ namespace ValtaVex
         // [거래기본변경내역]
         private bool CV_aslist_m(TableListItem _listItem)
         {
-            StringBuilder sbSql = new StringBuilder();
-
             // '상세' 테이블 비우기
             TruncateForce("aslist_d");
             // '원본' 테이블 로딩
