@@ -221,7 +221,7 @@ namespace ValtaVex
             string item_charge;
             string item_regucode;
 
-            Microsoft.Office.Interop.Access.Dao.Recordset drZip = m_toDao.OpenRecordset(_listItem.ToTableName);
+            Microsoft.Office.Interop.Access.Dao.Recordset rs = m_toDao.OpenRecordset(_listItem.ToTableName);
 
             for (int i = 0; i < dtFrom.Rows.Count; i++)
             {
@@ -255,23 +255,23 @@ namespace ValtaVex
                     if (curCharge != item_charge) curCharge = item_charge;
                     if (curRegUser != item_regucode) curRegUser = item_regucode;
                     
-                    drZip.AddNew();
-                    drZip.Fields["dealdate"].Value = item_dealdate;
-                    drZip.Fields["plandate"].Value = item_plandate;
-                    drZip.Fields["ccode"].Value = this.GetCustomerCode(item_ccode);
-                    drZip.Fields["ocode"].Value = item_ocode;
-                    drZip.Fields["charge_code"].Value = this.GetEmployeeCode(item_charge);
-                    drZip.Fields["input_type"].Value = 1;
-                    drZip.Fields["remarks"].Value = string.Empty;
-                    drZip.Fields["data_created"].Value = DateTime.Now;
-                    drZip.Fields["data_creator"].Value = this.GetEmployeeCode(item_regucode);
-                    drZip.Fields["data_updater"].Value = this.GetEmployeeCode(item_regucode);
-                    drZip.Update((int)Microsoft.Office.Interop.Access.Dao.UpdateTypeEnum.dbUpdateRegular, false);
+                    rs.AddNew();
+                    rs.Fields["dealdate"].Value = item_dealdate;
+                    rs.Fields["plandate"].Value = item_plandate;
+                    rs.Fields["ccode"].Value = this.GetCustomerCode(item_ccode);
+                    rs.Fields["ocode"].Value = item_ocode;
+                    rs.Fields["charge_code"].Value = this.GetEmployeeCode(item_charge);
+                    rs.Fields["input_type"].Value = 1;
+                    rs.Fields["remarks"].Value = string.Empty;
+                    rs.Fields["data_created"].Value = DateTime.Now;
+                    rs.Fields["data_creator"].Value = this.GetEmployeeCode(item_regucode);
+                    rs.Fields["data_updater"].Value = this.GetEmployeeCode(item_regucode);
+                    rs.Update((int)Microsoft.Office.Interop.Access.Dao.UpdateTypeEnum.dbUpdateRegular, false);
                     Progress1.Increment(1);
                 }
                 #endregion
             }
-            drZip.Close();
+            rs.Close();
 
             // Detail Field
             int seq = 0;
@@ -282,7 +282,7 @@ namespace ValtaVex
             curCharge = string.Empty;
             curRegUser = string.Empty;
 
-            drZip = m_toDao.OpenRecordset("aslist_d");
+            rs = m_toDao.OpenRecordset("aslist_d");
 
             for (int i = 0; i < dtFrom.Rows.Count; i++)
             {
@@ -316,28 +316,28 @@ namespace ValtaVex
 
                 #region 디테일테이블 처리부분
                 seq++;
-                drZip.AddNew();
-                drZip.Fields["midx"].Value = cntMidx;
-                drZip.Fields["seq"].Value = seq;
-                drZip.Fields["pcode"].Value = this.GetProductCode(dr["pcode"]);
-                drZip.Fields["pname"].Value = dr["pname"];
-                drZip.Fields["pnorm"].Value = dr["pnorm"];
-                drZip.Fields["asmemo"].Value = dr["asmemo"];
-                drZip.Fields["cost"].Value = dr["cost"];
-                drZip.Fields["cname"].Value = dr["cname"];
-                drZip.Fields["ctel"].Value = dr["ctel"];
-                drZip.Fields["remarks"].Value = dr["bigo"];
-                drZip.Fields["asstat"].Value = dr["asstat"];
-                drZip.Fields["input_type"].Value = 1;
-                drZip.Fields["data_created"].Value = DateTime.Now;
-                drZip.Fields["data_creator"].Value = this.GetEmployeeCode(item_regucode);
-                drZip.Fields["data_updater"].Value = this.GetEmployeeCode(item_regucode);
-                drZip.Update((int)Microsoft.Office.Interop.Access.Dao.UpdateTypeEnum.dbUpdateRegular, false);
+                rs.AddNew();
+                rs.Fields["midx"].Value = cntMidx;
+                rs.Fields["seq"].Value = seq;
+                rs.Fields["pcode"].Value = this.GetProductCode(dr["pcode"]);
+                rs.Fields["pname"].Value = dr["pname"];
+                rs.Fields["pnorm"].Value = dr["pnorm"];
+                rs.Fields["asmemo"].Value = dr["asmemo"];
+                rs.Fields["cost"].Value = dr["cost"];
+                rs.Fields["cname"].Value = dr["cname"];
+                rs.Fields["ctel"].Value = dr["ctel"];
+                rs.Fields["remarks"].Value = dr["bigo"];
+                rs.Fields["asstat"].Value = dr["asstat"];
+                rs.Fields["input_type"].Value = 1;
+                rs.Fields["data_created"].Value = DateTime.Now;
+                rs.Fields["data_creator"].Value = this.GetEmployeeCode(item_regucode);
+                rs.Fields["data_updater"].Value = this.GetEmployeeCode(item_regucode);
+                rs.Update((int)Microsoft.Office.Interop.Access.Dao.UpdateTypeEnum.dbUpdateRegular, false);
                 #endregion
 
                 Progress1.Increment(1);
             }
-            drZip.Close();
+            rs.Close();
 
             daoWorkFinish();
             return true;

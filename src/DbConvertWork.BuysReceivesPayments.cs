@@ -23,12 +23,12 @@ namespace ValtaVex
             sb2.Append("INSERT INTO buy_m (dealdate, dealseq, dealnum, ccode, ocode, input_type, receipt_yn, data_created, data_creator, data_updater) VALUES (");
 
             DataRow row;
-            // These four hold the key of the previous row. nonei starts at -1 so the first row
+            // These four hold the key of the previous row. prevOcode starts at -1 so the first row
             // always counts as a new slip unless its ocode is -1.
-            string none = string.Empty;                                         // キー項目(未変換文字列)
-            int nonei = -1;                                                     // キー項目(未変換数値)
-            string none_null = "(NULL)";                                        // キー項目(未変換NULL可)
-            string none_ex = string.Empty;                                      // キー項目(未変換特別ケース)
+            string prevDealdate = string.Empty;                                 // key field (unconverted string)
+            int prevOcode = -1;                                                 // key field (unconverted number)
+            string prevDeallistno = "(NULL)";                                   // key field (unconverted, NULL allowed)
+            string prevCcode = string.Empty;                                    // key field (unconverted, special case)
             string dealdate, deallistno, ccode;
             int ocode;
             int seq = 0;
@@ -47,7 +47,7 @@ namespace ValtaVex
                 // consecutive rows with the same date, ocode, slip number and customer into one
                 // header. Each purchase slip's lines must therefore sit next to each other in
                 // dtFrom, or one slip yields several headers.
-                if ((dealdate == none) && (ocode == nonei) && (deallistno == none_null) && (ccode == none_ex))
+                if ((dealdate == prevDealdate) && (ocode == prevOcode) && (deallistno == prevDeallistno) && (ccode == prevCcode))
                 {
                     // Same key, so continue
                     Progress1.Increment(1);
@@ -59,24 +59,24 @@ namespace ValtaVex
                 // seq restarts only when the date or ocode changes, so dealseq numbers the slips
                 // within one date and ocode. A change in slip number or customer alone keeps
                 // counting, for example a third slip on the same date and ocode gets 3.
-                if (none != dealdate)
+                if (prevDealdate != dealdate)
                 {
-                    none = dealdate;
+                    prevDealdate = dealdate;
                     seq = 0;
                 }
-                if (nonei != ocode)
+                if (prevOcode != ocode)
                 {
-                    nonei = ocode;
+                    prevOcode = ocode;
                     seq = 0;
                 }
                 // Slip number and customer update the remembered key but do not reset seq.
-                if (none_null != deallistno)
+                if (prevDeallistno != deallistno)
                 {
-                    none_null = deallistno;
+                    prevDeallistno = deallistno;
                 }
-                if (none_ex != ccode)
+                if (prevCcode != ccode)
                 {
-                    none_ex = ccode;
+                    prevCcode = ccode;
                 }
 
                 seq++;
@@ -137,10 +137,10 @@ namespace ValtaVex
             // The detail pass must start from the same previous-key values as the header pass.
             // Then cntMidx moves on at exactly the rows where a header was written, and each
             // line's midx points to the header inserted for its slip.
-            none = string.Empty;
-            nonei = -1;
-            none_null = "(NULL)";
-            none_ex = string.Empty;
+            prevDealdate = string.Empty;
+            prevOcode = -1;
+            prevDeallistno = "(NULL)";
+            prevCcode = string.Empty;
             seq = 0;
 
             for (int i = 0; i < dtFrom.Rows.Count; i++)
@@ -156,28 +156,28 @@ namespace ValtaVex
 
                 // Any change in the four key fields starts a new slip: the midx moves on and line
                 // numbering restarts at 1.
-                if ((dealdate != none) || (ocode != nonei) || (deallistno != none_null) || (ccode != none_ex))
+                if ((dealdate != prevDealdate) || (ocode != prevOcode) || (deallistno != prevDeallistno) || (ccode != prevCcode))
                 {
                     // cntMidx is passed by ref, so the caller's count carries over between calls.
                     // It must equal the midx the target gives the header rows just inserted.
                     cntMidx++;
                     seq = 0;
 
-                    if (none != dealdate)
+                    if (prevDealdate != dealdate)
                     {
-                        none = dealdate;
+                        prevDealdate = dealdate;
                     }
-                    if (nonei != ocode)
+                    if (prevOcode != ocode)
                     {
-                        nonei = ocode;
+                        prevOcode = ocode;
                     }
-                    if (none_null != deallistno)
+                    if (prevDeallistno != deallistno)
                     {
-                        none_null = deallistno;
+                        prevDeallistno = deallistno;
                     }
-                    if (none_ex != ccode)
+                    if (prevCcode != ccode)
                     {
-                        none_ex = ccode;
+                        prevCcode = ccode;
                     }
                 }
 
@@ -185,7 +185,7 @@ namespace ValtaVex
 
                 // These direct casts need the source columns to come back as double. Another
                 // numeric type throws InvalidCastException.
-                double Sup_Amt = (double)row["amount"];
+                double sup_amt = (double)row["amount"];
                 double vat = (double)row["tax"];
                 double tot_amt = (double)row["total"];
 
@@ -198,12 +198,12 @@ namespace ValtaVex
                 {
                     if (vat == 0)
                     {
-                        Sup_Amt = tot_amt;
+                        sup_amt = tot_amt;
                     }
                     else
                     {
-                        Sup_Amt = Math.Round(tot_amt / 1.1, 0 , MidpointRounding.AwayFromZero);
-                        vat = tot_amt - Sup_Amt;
+                        sup_amt = Math.Round(tot_amt / 1.1, 0 , MidpointRounding.AwayFromZero);
+                        vat = tot_amt - sup_amt;
                     }
                 }
 
@@ -214,7 +214,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendA(sb, row["pnorm"]);                     // pnorm
                 m_toDB.InsertAppendN(sb, row["qnt"]);                       // qty
                 m_toDB.InsertAppendN(sb, row["price"]);                     // price
-                m_toDB.InsertAppendN(sb, Sup_Amt);                          // sup_amt
+                m_toDB.InsertAppendN(sb, sup_amt);                          // sup_amt
                 m_toDB.InsertAppendN(sb, vat);                              // vat
                 m_toDB.InsertAppendN(sb, row["dc"]);                        // dc
                 // tot_amt keeps the source total as it is, even when sup_amt and vat were
@@ -232,7 +232,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(sb, "NOW()");                          // data_created
                 m_toDB.InsertAppendN(sb, GetEmployeeCode(row["regucode"]));             // data_creator
                 m_toDB.InsertAppendN(sb, GetEmployeeCode(row["regucode"]));             // data_updater
-                m_toDB.InsertAppendA(sb, row["code"]);                                  // 入荷データJ2コード
+                m_toDB.InsertAppendA(sb, row["code"]);                                  // J2 code of the goods-received data
 
                 sb.Append(")");
 
@@ -277,10 +277,10 @@ namespace ValtaVex
             daoWorkBegin();
 
             DataRow row;
-            string none = string.Empty;                                         // キー項目(未変換文字列)
-            int nonei = -1;                                                     // キー項目(未変換数値)
-            string none_null = "(NULL)";                                        // キー項目(未変換NULL可)
-            string none_ex = string.Empty;                                      // キー項目(未変換特別ケース)
+            string prevDealdate = string.Empty;                                 // key field (unconverted string)
+            int prevOcode = -1;                                                 // key field (unconverted number)
+            string prevDeallistno = "(NULL)";                                   // key field (unconverted, NULL allowed)
+            string prevCcode = string.Empty;                                    // key field (unconverted, special case)
             string dealdate, deallistno, ccode;
             int ocode;
             int seq = 0;
@@ -299,7 +299,7 @@ namespace ValtaVex
 
                 // This uses the same consecutive-key folding as the ADO path, so the source order
                 // must keep each slip's lines together.
-                if ((dealdate == none) && (ocode == nonei) && (deallistno == none_null) && (ccode == none_ex))
+                if ((dealdate == prevDealdate) && (ocode == prevOcode) && (deallistno == prevDeallistno) && (ccode == prevCcode))
                 {
                     // Same key, so continue
                     Progress1.Increment(1);
@@ -307,23 +307,23 @@ namespace ValtaVex
                 }
 
                 // seq resets only on a change of date or ocode, matching dealseq in the ADO path.
-                if (none != dealdate)
+                if (prevDealdate != dealdate)
                 {
-                    none = dealdate;
+                    prevDealdate = dealdate;
                     seq = 0;
                 }
-                if (nonei != ocode)
+                if (prevOcode != ocode)
                 {
-                    nonei = ocode;
+                    prevOcode = ocode;
                     seq = 0;
                 }
-                if (none_null != deallistno)
+                if (prevDeallistno != deallistno)
                 {
-                    none_null = deallistno;
+                    prevDeallistno = deallistno;
                 }
-                if (none_ex != ccode)
+                if (prevCcode != ccode)
                 {
-                    none_ex = ccode;
+                    prevCcode = ccode;
                 }
 
                 seq++;
@@ -348,11 +348,11 @@ namespace ValtaVex
 
             rs.Close();
 
-            // ﾊﾟｲ移行
-            none = string.Empty;
-            nonei = -1;
-            none_null = "(NULL)";
-            none_ex = string.Empty;
+            // Detail migration
+            prevDealdate = string.Empty;
+            prevOcode = -1;
+            prevDeallistno = "(NULL)";
+            prevCcode = string.Empty;
             seq = 0;
 
             rs = m_toDao.OpenRecordset("buy_d");
@@ -367,32 +367,32 @@ namespace ValtaVex
                 ccode = row["ccode"].ToString();
 
                 // A new slip moves cntMidx on and restarts line numbering.
-                if ((dealdate != none) || (ocode != nonei) || (deallistno != none_null) || (ccode != none_ex))
+                if ((dealdate != prevDealdate) || (ocode != prevOcode) || (deallistno != prevDeallistno) || (ccode != prevCcode))
                 {
                     cntMidx++;
                     seq = 0;
 
-                    if (none != dealdate)
+                    if (prevDealdate != dealdate)
                     {
-                        none = dealdate;
+                        prevDealdate = dealdate;
                     }
-                    if (nonei != ocode)
+                    if (prevOcode != ocode)
                     {
-                        nonei = ocode;
+                        prevOcode = ocode;
                     }
-                    if (none_null != deallistno)
+                    if (prevDeallistno != deallistno)
                     {
-                        none_null = deallistno;
+                        prevDeallistno = deallistno;
                     }
-                    if (none_ex != ccode)
+                    if (prevCcode != ccode)
                     {
-                        none_ex = ccode;
+                        prevCcode = ccode;
                     }
                 }
 
                 seq++;
 
-                double Sup_Amt = (double)row["amount"];
+                double sup_amt = (double)row["amount"];
                 double vat = (double)row["tax"];
                 double tot_amt = (double)row["total"];
 
@@ -402,12 +402,12 @@ namespace ValtaVex
                 {
                     if (vat == 0)
                     {
-                        Sup_Amt = tot_amt;
+                        sup_amt = tot_amt;
                     }
                     else
                     {
-                        Sup_Amt = Math.Round(tot_amt / 1.1, 0, MidpointRounding.AwayFromZero);
-                        vat = tot_amt - Sup_Amt;
+                        sup_amt = Math.Round(tot_amt / 1.1, 0, MidpointRounding.AwayFromZero);
+                        vat = tot_amt - sup_amt;
                     }
                 }
 
@@ -419,7 +419,7 @@ namespace ValtaVex
                 rs.Fields["pnorm"].Value = row["pnorm"];
                 rs.Fields["qty"].Value = row["qnt"];
                 rs.Fields["price"].Value = row["price"];
-                rs.Fields["sup_amt"].Value = Sup_Amt;
+                rs.Fields["sup_amt"].Value = sup_amt;
                 rs.Fields["vat"].Value = vat;
                 rs.Fields["dc"].Value = row["dc"];
                 rs.Fields["tot_amt"].Value = row["total"];
@@ -581,7 +581,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(sb, GetEmployeeCode(row["charge"]));                         // charge_code
                 m_toDB.InsertAppendA(sb, row["bigo"]);                                  // remarks
                 // dealidx links the receipt to a sale found through the old slip number.
-                m_toDB.InsertAppendN(sb, GetSaleRowByDeallistno(row["deallistno"]));                            // dealidx
+                m_toDB.InsertAppendN(sb, GetSaleMidxByDeallistno(row["deallistno"]));                            // dealidx
                 m_toDB.InsertAppendN(sb, row["gcode"]);                                 // gcode
                 m_toDB.InsertAppendN(sb, GetInputType(row["input_type"]));              // input_type
                 m_toDB.InsertAppendN(sb, row["cancel_flag"]);                           // cancel_flag
@@ -716,7 +716,7 @@ namespace ValtaVex
                 rs.Fields["expiredate"].Value = GetDateEmptyToNull(row["expiredate"]);
                 rs.Fields["charge_code"].Value = GetEmployeeCode(row["charge"]);
                 rs.Fields["remarks"].Value = row["bigo"];
-                rs.Fields["dealidx"].Value = GetSaleRowByDeallistno(row["deallistno"]);
+                rs.Fields["dealidx"].Value = GetSaleMidxByDeallistno(row["deallistno"]);
                 // ocode and gcode are converted to Int32 before assignment. DBNull or non-numeric
                 // values throw.
                 rs.Fields["gcode"].Value = Convert.ToInt32(row["gcode"]);

@@ -16,7 +16,7 @@ namespace ValtaVex
         private bool CV_credit_card(TableListItem _listItem)
         {
             var sbSql = new StringBuilder();
-            var ccDt = new StringBuilder();
+            var sbAccountCust = new StringBuilder();
 
             if (!Ready(_listItem, string.Empty, "nidx"))
             {
@@ -56,19 +56,19 @@ namespace ValtaVex
             // Card codes used with type 5 in payment get biztype 0. A code that appears in both
             // payment and receive keeps its biztype 1 row, and a second copy with biztype 0 is
             // added. A code that appears only in payment has its row changed to biztype 0.
-            DataTable dtFrom = m_fromDB.GetDataTable("SELECT DISTINCT subcode FROM payment WHERE `type` = 5", true);
-            if (dtFrom != null)
+            DataTable dtPaySubcodes = m_fromDB.GetDataTable("SELECT DISTINCT subcode FROM payment WHERE `type` = 5", true);
+            if (dtPaySubcodes != null)
             {
-                if (dtFrom.Rows.Count > 0)
+                if (dtPaySubcodes.Rows.Count > 0)
                 {
-                    DataTable dtFrom1 = m_fromDB.GetDataTable("SELECT DISTINCT subcode FROM receive WHERE `type` = 5",
+                    DataTable dtRecvSubcodes = m_fromDB.GetDataTable("SELECT DISTINCT subcode FROM receive WHERE `type` = 5",
                         true);
                     // A primary key on subcode is required for the Rows.Find lookup below.
-                    m_fromDB.CreateTablePrimaryKey(dtFrom1, new[] { "subcode" });
+                    m_fromDB.CreateTablePrimaryKey(dtRecvSubcodes, new[] { "subcode" });
 
-                    foreach (DataRow drow in dtFrom.Rows)
+                    foreach (DataRow drow in dtPaySubcodes.Rows)
                     {
-                        if (dtFrom1.Rows.Find(drow["subcode"]) != null)
+                        if (dtRecvSubcodes.Rows.Find(drow["subcode"]) != null)
                         {
                             sbSql.Clear();
                             sbSql.Append(
@@ -93,22 +93,22 @@ namespace ValtaVex
             // This runs after the biztype split, so the copied card rows also get an account_cust
             // entry. nidx is given a prefix and padded to at least four digits. For example, nidx 7 becomes
             // "XC0007".
-            ccDt.Clear();
-            ccDt.Append("INSERT INTO account_cust");
-            ccDt.Append(" (code, ocode, co_name, comp_sn, biztype, hidden, ccode_type, card_code)");
+            sbAccountCust.Clear();
+            sbAccountCust.Append("INSERT INTO account_cust");
+            sbAccountCust.Append(" (code, ocode, co_name, comp_sn, biztype, hidden, ccode_type, card_code)");
             // MySQL has no FORMAT with a digit mask or an & operator, so each engine gets its own
             // way of building the same code.
             if (m_toDB.DataBaseKind == Database.DbTypes.MySQL)
             {
-                ccDt.Append(
+                sbAccountCust.Append(
                     " SELECT CONCAT('XC', LPAD(nidx, GREATEST(LENGTH(nidx), 4), '0')), ocode, name, cardnumber, biztype, hidden, 3, nidx FROM credit_card"
                     );
             }
             else
             {
-                ccDt.Append(" SELECT 'XC' & FORMAT(nidx, '0000'), ocode, name, cardnumber, biztype, hidden, 3, nidx FROM credit_card");
+                sbAccountCust.Append(" SELECT 'XC' & FORMAT(nidx, '0000'), ocode, name, cardnumber, biztype, hidden, 3, nidx FROM credit_card");
             }
-            m_toDB.ExecuteNonQuery(ccDt.ToString());
+            m_toDB.ExecuteNonQuery(sbAccountCust.ToString());
 
             return true;
         }
@@ -155,12 +155,12 @@ namespace ValtaVex
         private bool CV_credit_card_ADO(DataTable dtFrom)
         {
             var cTxt = new StringBuilder();
-            var ccDt1 = new StringBuilder();
+            var sbSql = new StringBuilder();
             DataRow drow;
             const string preInsert =
                 "INSERT INTO credit_card (nidx, ocode, biztype, name, fee, setday, hidden, remarks, data_created) VALUES (";
 
-            ccDt1.Append(preInsert);
+            sbSql.Append(preInsert);
             for (int ii = 0; ii < dtFrom.Rows.Count; ii++)
             {
                 cTxt.Clear();
@@ -183,20 +183,20 @@ namespace ValtaVex
                 // Rows are sent one statement per row unless the target is MySQL with multi-row
                 // inserts on and the buffer is still under SQL_MAX_PACKET. Once the buffer passes
                 // that size, it is flushed and a new statement begins with this row.
-                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL || (ccDt1.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
+                if (m_toDB.DataBaseKind != Database.DbTypes.MySQL || (sbSql.Length > SQL_MAX_PACKET) || !m_useMultiInsert)
                 {
                     // This check keeps a bare "INSERT ... VALUES (" from being executed on the
                     // first row, when nothing has been added to the buffer yet.
-                    if (ccDt1.ToString() != preInsert)
+                    if (sbSql.ToString() != preInsert)
                     {
                         // A result of zero affected rows counts as failure. Rows sent in earlier
                         // statements stay in the table.
-                        if (m_toDB.ExecuteNonQuery(ccDt1.ToString()) <= 0)
+                        if (m_toDB.ExecuteNonQuery(sbSql.ToString()) <= 0)
                         {
                             return false;
                         }
-                        ccDt1.Clear();
-                        ccDt1.Append(preInsert);
+                        sbSql.Clear();
+                        sbSql.Append(preInsert);
                     }
                 }
                 else
@@ -206,17 +206,17 @@ namespace ValtaVex
                     // give "VALUES (a,b), (c,d)".
                     if (ii > 0)
                     {
-                        ccDt1.Append(", (");
+                        sbSql.Append(", (");
                     }
                 }
                 // After a flush, the buffer holds only preInsert again, so the row that caused the
                 // flush starts the next statement.
-                ccDt1.Append(cTxt.ToString());
+                sbSql.Append(cTxt.ToString());
                 Progress1.Increment(1);
             }
             // The last batch is always left unsent by the loop and is executed here. dtFrom has at
             // least one row, so the statement is never empty.
-            if (m_toDB.ExecuteNonQuery(ccDt1.ToString()) <= 0)
+            if (m_toDB.ExecuteNonQuery(sbSql.ToString()) <= 0)
             {
                 return false;
             }
@@ -280,22 +280,22 @@ namespace ValtaVex
                 cTxt.Clear();
 
                 drow = dtFrom.Rows[ii];
-                sbyte bytTmp;
+                sbyte billType;
                 // A note with publish_type 1 is always stored with billtype 4. Otherwise the old
                 // type column is used. Convert.ToSByte throws if type is outside -128 to 127.
                 if (Convert.ToInt32(drow["publish_type"]) == 1)
                 {
-                    bytTmp = 4;
+                    billType = 4;
                 }
                 else
                 {
-                    bytTmp = Convert.ToSByte(drow["type"]);
+                    billType = Convert.ToSByte(drow["type"]);
                 }
 
                 m_toDB.InsertAppendA(cTxt, drow["code"]);
                 m_toDB.InsertAppendN(cTxt, drow["ocode"]);
                 m_toDB.InsertAppendN(cTxt, drow["part"]);
-                m_toDB.InsertAppendN(cTxt, bytTmp);
+                m_toDB.InsertAppendN(cTxt, billType);
                 // The source has no bank column, so every note gets bank code "001".
                 m_toDB.InsertAppendA(cTxt, "001");
                 m_toDB.InsertAppendN(cTxt, drow["amount"]);
@@ -363,20 +363,20 @@ namespace ValtaVex
                 rcdt.AddNew();
 
                 // The billtype rule here must match the one in CV_billnote_ADO.
-                sbyte bytTmp;
+                sbyte billType;
                 if (Convert.ToInt32(drow["publish_type"]) == 1)
                 {
-                    bytTmp = 4;
+                    billType = 4;
                 }
                 else
                 {
-                    bytTmp = Convert.ToSByte(drow["type"]);
+                    billType = Convert.ToSByte(drow["type"]);
                 }
 
                 rcdt.Fields["code"].Value = drow["code"];
                 rcdt.Fields["ocode"].Value = Convert.ToInt32(drow["ocode"]);
                 rcdt.Fields["billpart"].Value = Convert.ToSByte(drow["part"]);
-                rcdt.Fields["billtype"].Value = bytTmp;
+                rcdt.Fields["billtype"].Value = billType;
                 rcdt.Fields["bankcode"].Value = "001";
                 rcdt.Fields["amount"].Value = drow["amount"];
                 rcdt.Fields["publisher"].Value = drow["publisher"];

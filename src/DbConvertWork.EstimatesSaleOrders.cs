@@ -397,16 +397,16 @@ namespace ValtaVex
             String prefix;
 
             // 매출전표
-            DataRow[] buys = dtFrom.Select("`part` = 1", "ordno");
-            if (buys.Length > 0)
+            DataRow[] orders = dtFrom.Select("`part` = 1", "ordno");
+            if (orders.Length > 0)
             {
                 insert.Clear();
                 prefix = "INSERT INTO sale_ord_m (midx, orddate, deliverydate, route, ordstate, ccode, ocode, charge_code, input_type, remarks, gcode, consignee_name, consignee_zipcode, consignee_addr_m, consignee_telno, consignee_hpno, transport_msg, tracking_number, data_created, data_creator, data_updater) VALUES (";
                 insert.Append(prefix);
 
-                for (Int32 i = 0; i < buys.Length; i++)
+                for (Int32 i = 0; i < orders.Length; i++)
                 {
-                    row = buys[i];
+                    row = orders[i];
                     frag.Clear();
 
                     // ordno is kept as midx, so detail conversion can link lines by ordno without
@@ -462,16 +462,16 @@ namespace ValtaVex
             }
 
             // 매입전표
-            buys = dtFrom.Select("`part` = 0", "ordno");
-            if (buys.Length > 0)
+            orders = dtFrom.Select("`part` = 0", "ordno");
+            if (orders.Length > 0)
             {
                 insert.Clear();
                 prefix = "INSERT INTO buy_ord_m (midx, orddate, deliverydate, route, ordstate, ccode, ocode, charge_code, input_type, remarks, gcode, consignee_name, consignee_zipcode, consignee_addr_m, consignee_telno, consignee_hpno, transport_msg, tracking_number, data_created, data_creator, data_updater) VALUES (";
                 insert.Append(prefix);
 
-                for (Int32 i = 0; i < buys.Length; i++)
+                for (Int32 i = 0; i < orders.Length; i++)
                 {
-                    row = buys[i];
+                    row = orders[i];
                     frag.Clear();
 
                     m_toDB.InsertAppendN(frag, row["ordno"          ]); // midx
@@ -530,15 +530,15 @@ namespace ValtaVex
             DataRow row;
 
             // 매출전표
-            DataRow[] buys = dtFrom.Select("`part` = 1", "ordno");
-            if (buys.Length > 0)
+            DataRow[] orders = dtFrom.Select("`part` = 1", "ordno");
+            if (orders.Length > 0)
             {
                 // The sales recordset opens the table named in the list item, while purchases
                 // always go to buy_ord_m.
                 Recordset rst = this.m_toDao.OpenRecordset(_listItem.ToTableName);
-                for (Int32 i = 0; i < buys.Length; i++)
+                for (Int32 i = 0; i < orders.Length; i++)
                 {
-                    row = buys[i];
+                    row = orders[i];
                     rst.AddNew();
                     rst.Fields["midx"              ].Value = Convert.ToInt32(row["ordno"    ]);
                     rst.Fields["orddate"           ].Value = row["orddate"  ];
@@ -568,14 +568,14 @@ namespace ValtaVex
             }
 
             // 매입전표
-            buys = dtFrom.Select("`part` = 0", "ordno");
-            if (buys.Length > 0)
+            orders = dtFrom.Select("`part` = 0", "ordno");
+            if (orders.Length > 0)
             {
                 // 테이블 다수 업데이트
                 Recordset rst = this.m_toDao.OpenRecordset("buy_ord_m");   // 테이블 다수 업데이트
-                for (Int32 i = 0; i < buys.Length; i++)
+                for (Int32 i = 0; i < orders.Length; i++)
                 {
-                    row = buys[i];
+                    row = orders[i];
                     rst.AddNew();
                     rst.Fields["midx"              ].Value = Convert.ToInt32(row["ordno"    ]);
                     rst.Fields["orddate"           ].Value = row["orddate"  ];

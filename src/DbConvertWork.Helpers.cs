@@ -571,7 +571,7 @@ namespace ValtaVex
             return dr;
         }
 
-        private int? GetSaleRowByDeallistno(object _zalvozo2deallistno)
+        private int? GetSaleMidxByDeallistno(object _zalvozo2deallistno)
         {
             if (m_dtSaleDeal == null)
             {
@@ -646,13 +646,12 @@ namespace ValtaVex
                 return -1;
 
             // When a name is not found under the given section, the other sections from Expenses
-            // through LongTermLiabilities are searched and the first match is used. Despite its
-            // name, isNotFound is true when a match was found.
+            // through LongTermLiabilities are searched and the first match is used.
             DataRow dr = m_dtAcnt.Rows.Find(new object[] { _zalvozo2Name, _section });
             if (dr == null)
             {
                 #region 구분자 이상한 계정에 관한 다른 구분자 검색
-                bool isNotFound = false;
+                bool isFound = false;
                 for (sbyte arrSection = (sbyte)AccntSection.Expenses; arrSection <= (sbyte)AccntSection.LongTermLiabilities; arrSection++)
                 {
                     if (arrSection == _section)
@@ -660,13 +659,13 @@ namespace ValtaVex
                     dr = m_dtAcnt.Rows.Find(new object[] { _zalvozo2Name, arrSection });
                     if (dr != null)
                     {
-                        isNotFound = true;
+                        isFound = true;
                         break;
                     }
                 }
                 #endregion
 
-                if (!isNotFound)
+                if (!isFound)
                 {
                     m_frmMain.AddLog(string.Format("[ERR] 경비 계정코드 매칭실패! 계정명: {0}", _zalvozo2Name));
                     return -1;
@@ -815,7 +814,7 @@ namespace ValtaVex
 
         private bool CV_offices(TableListItem _listItem)
         {
-            StringBuilder where = new StringBuilder();
+            StringBuilder sb = new StringBuilder();
 
             #region 기초1건
             // Target offices with code > 1 are deleted. Office 1 is kept and updated in place from
@@ -826,32 +825,32 @@ namespace ValtaVex
             // gcode read below throws.
             DataRow dr = m_fromDB.GetDataRow("SELECT * FROM " + _listItem.FromTableName + " WHERE code = 1");
             string sql = "UPDATE " + _listItem.ToTableName + " SET ";
-            m_toDB.UpdateAppendN(where, "office_cate_code", Convert.ToInt32(dr["gcode"]) - 1);
-            m_toDB.UpdateAppendA(where, dr, "comp_name", "compname");
-            m_toDB.UpdateAppendA(where, dr, "ceo_name", "ceoname");
-            m_toDB.UpdateAppendA(where, dr, "comp_sn", "compsn");
-            m_toDB.UpdateAppendA(where, dr, "sub_comp_sn", "subcompsn");
-            m_toDB.UpdateAppendA(where, dr, "zipcode");
-            m_toDB.UpdateAppendA(where, dr, "addr_m", "addr1");
-            m_toDB.UpdateAppendA(where, dr, "addr_d", "addr2");
-            m_toDB.UpdateAppendA(where, dr, "biz_status", "status");
-            m_toDB.UpdateAppendA(where, dr, "biz_item", "item");
-            m_toDB.UpdateAppendA(where, dr, "telno1");
-            m_toDB.UpdateAppendA(where, dr, "telno2");
-            m_toDB.UpdateAppendA(where, dr, "faxno", "fax");
-            m_toDB.UpdateAppendA(where, dr, "hpno");
-            m_toDB.UpdateAppendN(where, dr, "hidden");
-            m_toDB.UpdateAppendA(where, dr, "remarks", "bigo");
-            m_toDB.UpdateAppendA(where, dr, "email");
+            m_toDB.UpdateAppendN(sb, "office_cate_code", Convert.ToInt32(dr["gcode"]) - 1);
+            m_toDB.UpdateAppendA(sb, dr, "comp_name", "compname");
+            m_toDB.UpdateAppendA(sb, dr, "ceo_name", "ceoname");
+            m_toDB.UpdateAppendA(sb, dr, "comp_sn", "compsn");
+            m_toDB.UpdateAppendA(sb, dr, "sub_comp_sn", "subcompsn");
+            m_toDB.UpdateAppendA(sb, dr, "zipcode");
+            m_toDB.UpdateAppendA(sb, dr, "addr_m", "addr1");
+            m_toDB.UpdateAppendA(sb, dr, "addr_d", "addr2");
+            m_toDB.UpdateAppendA(sb, dr, "biz_status", "status");
+            m_toDB.UpdateAppendA(sb, dr, "biz_item", "item");
+            m_toDB.UpdateAppendA(sb, dr, "telno1");
+            m_toDB.UpdateAppendA(sb, dr, "telno2");
+            m_toDB.UpdateAppendA(sb, dr, "faxno", "fax");
+            m_toDB.UpdateAppendA(sb, dr, "hpno");
+            m_toDB.UpdateAppendN(sb, dr, "hidden");
+            m_toDB.UpdateAppendA(sb, dr, "remarks", "bigo");
+            m_toDB.UpdateAppendA(sb, dr, "email");
 
-            m_toDB.UpdateAppendA(where, dr, "tax_charge_name", "etaxcharge");
-            m_toDB.UpdateAppendA(where, dr, "tax_charge_hpno", "etaxhp");
-            m_toDB.UpdateAppendA(where, dr, "tax_charge_email", "etaxemail");
+            m_toDB.UpdateAppendA(sb, dr, "tax_charge_name", "etaxcharge");
+            m_toDB.UpdateAppendA(sb, dr, "tax_charge_hpno", "etaxhp");
+            m_toDB.UpdateAppendA(sb, dr, "tax_charge_email", "etaxemail");
 
-            where.Append(" WHERE code = 1");
+            sb.Append(" WHERE code = 1");
             // Only a negative result is treated as failure; an update that touches zero rows still
             // goes on.
-            if (m_toDB.ExecuteNonQuery(sql + where.ToString()) < 0)
+            if (m_toDB.ExecuteNonQuery(sql + sb.ToString()) < 0)
                 return false;
 
             if (_listItem.FromDataCount == 1)

@@ -70,7 +70,7 @@ namespace ValtaVex
                 m_toDB.InsertAppendA(sb1, dr["pic6"]);
                 // 16777215 is 0xFFFFFF; only that exact value is rewritten, and every other colour
                 // number passes through unchanged.
-                m_toDB.InsertAppendN(sb1, Convert.ToInt32(dr["color"]) == 16777215 ? -1 : dr["color"]); // FFFFFF は -1
+                m_toDB.InsertAppendN(sb1, Convert.ToInt32(dr["color"]) == 16777215 ? -1 : dr["color"]); // FFFFFF becomes -1
                 m_toDB.InsertAppendA(sb1, dr["colorname"]);
                 m_toDB.InsertAppendN(sb1, dr["weight"]);
                 m_toDB.InsertAppendN(sb1, dr["onlinehidden"]);
@@ -158,8 +158,8 @@ namespace ValtaVex
             // the row count can be lower than FromDataCount.
             using (DataTable dtFrom = m_fromDB.GetDataTable("SELECT d.*, m.ccode, m.hidden FROM " +
                                     _listItem.FromTableName + " AS d" +
-                                    " INNER JOIN product_m AS m ON m.code = d.pcode" + // 商品マスタにcodeが存在しないものは除外する。
-                                    " WHERE d.pcode <> '000000'" + // 商品コードがからのものは固定値なので除外する。
+                                    " INNER JOIN product_m AS m ON m.code = d.pcode" + // Rows whose code is not in the product master are excluded.
+                                    " WHERE d.pcode <> '000000'" + // The empty product code is a fixed value, so it is excluded.
                                     " ORDER BY d.pcode, d.ocode", true))
             {
                 // Zero rows can still occur after the join and filter, so this check is separate
@@ -242,8 +242,8 @@ namespace ValtaVex
                 m_toDB.InsertAppendN(sb1, GetCustomerCode(dr["ccode"]));
                 m_toDB.InsertAppendN(sb1, dr["hidden"]);
                 m_toDB.InsertAppendA(sb1, dr["loadplace"]);
-                m_toDB.InsertAppendN(sb1, dr["safeqnt"]);      // 安全在庫下限数　※項目名変更
-                m_toDB.InsertAppendN(sb1, dr["safeqntmax"]);   // 安全在庫上限数　※項目名変更
+                m_toDB.InsertAppendN(sb1, dr["safeqnt"]);      // Safety stock lower limit (column renamed)
+                m_toDB.InsertAppendN(sb1, dr["safeqntmax"]);   // Safety stock upper limit (column renamed)
                 sb1.Append(")");
 
                 if (m_toDB.DataBaseKind != Database.DbTypes.MySQL ||
@@ -310,8 +310,8 @@ namespace ValtaVex
                 rs.Fields["loadplace"].Value = dr["loadplace"];
                 // The source safety-stock lower and upper limits map to the renamed optimum
                 // quantity columns.
-                rs.Fields["min_optimum_qty"].Value = dr["safeqnt"]; // ※項目名変更
-                rs.Fields["max_optimum_qty"].Value = dr["safeqntmax"]; // ※項目名変更
+                rs.Fields["min_optimum_qty"].Value = dr["safeqnt"]; // Column renamed
+                rs.Fields["max_optimum_qty"].Value = dr["safeqntmax"]; // Column renamed
                 rs.Update();
 
                 Progress1.Increment(1);

@@ -149,7 +149,7 @@ namespace ValtaVex {
                     dtRow = rows[j];
                     sb_from.Clear();
 
-                    double delQty = 0;
+                    double cancelQty = 0;
                     sbyte delType = Convert.ToSByte(dtRow["deltype"]);
                     double delQnt = Convert.ToDouble(dtRow["delqnt"]);
                     string dealDate = dtRow["dealdate"].ToString();
@@ -176,7 +176,7 @@ namespace ValtaVex {
                     if(delType == 2) {
                         // The cancelled quantity is whatever was ordered but not delivered. For
                         // example, 20 ordered and 13 delivered gives a cancellation of 7.
-                        delQty = Convert.ToDouble(dtRow["ordqnt"]) - delQnt;
+                        cancelQty = Convert.ToDouble(dtRow["ordqnt"]) - delQnt;
 
                         // 출고등록과 출고취소를 동시에 할 수 있다. 즉 20개주문했는데 출고는 13이고 출고취소는 7이면, 20이 한줄 13이 한줄, 7이 한줄로 꼭 3개의 로우로 나누어진다.
                         if(subSeq == 1) {
@@ -196,7 +196,7 @@ namespace ValtaVex {
                         m_toDB.InsertAppendN(sb_from, ++subSeq); // subseq
                         m_toDB.InsertAppendA(sb_from, dealDate); // dealdate
                         m_toDB.InsertAppendN(sb_from, 1); // dealtype
-                        m_toDB.InsertAppendN(sb_from, delQty); // dealqty
+                        m_toDB.InsertAppendN(sb_from, cancelQty); // dealqty
                         m_toDB.InsertAppendN(sb_from, "NOW()"); // data_created
                         sb_from.Append(")");
                     }
@@ -455,7 +455,7 @@ namespace ValtaVex {
                 for(int j = 0; j < rows.Length; j++) {
                     dtRow = rows[j];
 
-                    double delQty = 0;
+                    double cancelQty = 0;
                     sbyte delType = Convert.ToSByte(dtRow["deltype"]);
                     double delQnt = Convert.ToDouble(dtRow["delqnt"]);
                     string dealDate = dtRow["dealdate"].ToString();
@@ -483,7 +483,7 @@ namespace ValtaVex {
 
                     // 출고취소건이 있으면
                     if(delType == 2) {
-                        delQty = Convert.ToDouble(dtRow["ordqnt"]) - delQnt;
+                        cancelQty = Convert.ToDouble(dtRow["ordqnt"]) - delQnt;
 
                         // 출고등록과 출고취소를 동시에 할 수 있다. 즉 20개주문했는데 출고는 13이고 출고취소는 7이면, 20이 한줄 13이 한줄, 7이 한줄로 꼭 3개의 로우로 나누어진다.
                         recordSet.AddNew();
@@ -492,7 +492,7 @@ namespace ValtaVex {
                         recordSet.Fields["subseq"].Value = ++subSeq;
                         recordSet.Fields["dealdate"].Value = dealDate;
                         recordSet.Fields["dealtype"].Value = 1;
-                        recordSet.Fields["dealqty"].Value = delQty;
+                        recordSet.Fields["dealqty"].Value = cancelQty;
                         recordSet.Fields["data_created"].Value = DateTime.Now;
                         recordSet.Update((int)Microsoft.Office.Interop.Access.Dao.UpdateTypeEnum.dbUpdateRegular, false);
                     }

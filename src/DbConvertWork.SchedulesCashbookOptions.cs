@@ -818,29 +818,29 @@ namespace ValtaVex
             if (m_toDB.IsExistRow("options", "optname = '" + _j3key + "'"))
             {
                 StringBuilder sbUpdate = new StringBuilder();
-                string queryy = "UPDATE options SET ";
+                string query = "UPDATE options SET ";
 
                 m_toDB.UpdateAppendA(sbUpdate, row, "optvalue");
                 sbUpdate.AppendFormat(" WHERE optname='{0}'", _j3key);
-                queryy += sbUpdate.ToString();
+                query += sbUpdate.ToString();
 
                 // Only a negative result counts as failure. Zero rows affected, as in an UPDATE
                 // that changes nothing, is accepted.
-                if (m_toDB.ExecuteNonQuery(queryy) < 0)
+                if (m_toDB.ExecuteNonQuery(query) < 0)
                     return false;
             }
             else
             {
                 StringBuilder sbSql = new StringBuilder();
 
-                string queryy = "INSERT INTO options (optname, optvalue) VALUES (";
+                string query = "INSERT INTO options (optname, optvalue) VALUES (";
 
                 m_toDB.InsertAppendA(sbSql, _j3key);
                 m_toDB.InsertAppendA(sbSql, row["optvalue"]);
                 sbSql.Append(")");
-                queryy += sbSql.ToString();
+                query += sbSql.ToString();
 
-                if (m_toDB.ExecuteNonQuery(queryy) < 0)
+                if (m_toDB.ExecuteNonQuery(query) < 0)
                     return false;
             }
 
@@ -863,27 +863,27 @@ namespace ValtaVex
             if (m_toDB.IsExistRow("options", "optname = '" + _j3key + "'"))
             {
                 StringBuilder sbUpdate = new StringBuilder();
-                string queryy = "UPDATE options SET ";
+                string query = "UPDATE options SET ";
 
                 m_toDB.UpdateAppendA(sbUpdate, "optvalue", _j3value);
                 sbUpdate.AppendFormat(" WHERE optname='{0}'", _j3key);
-                queryy += sbUpdate.ToString();
+                query += sbUpdate.ToString();
 
-                if (m_toDB.ExecuteNonQuery(queryy) < 0)
+                if (m_toDB.ExecuteNonQuery(query) < 0)
                     return false;
             }
             else
             {
                 StringBuilder sbSql = new StringBuilder();
 
-                string queryy = "INSERT INTO options (optname, optvalue) VALUES (";
+                string query = "INSERT INTO options (optname, optvalue) VALUES (";
 
                 m_toDB.InsertAppendA(sbSql, _j3key);
                 m_toDB.InsertAppendA(sbSql, _j3value);
                 sbSql.Append(")");
-                queryy += sbSql.ToString();
+                query += sbSql.ToString();
 
-                if (m_toDB.ExecuteNonQuery(queryy) < 0)
+                if (m_toDB.ExecuteNonQuery(query) < 0)
                     return false;
             }
 
@@ -898,27 +898,27 @@ namespace ValtaVex
             if (m_toDB.IsExistRow("options", "optname = '" + _key + "'"))
             {
                 StringBuilder sbUpdate = new StringBuilder();
-                string queryy = "UPDATE options SET ";
+                string query = "UPDATE options SET ";
 
                 m_toDB.UpdateAppendA(sbUpdate, "optvalue", _value);
                 sbUpdate.AppendFormat(" WHERE optname='{0}'", _key);
-                queryy += sbUpdate.ToString();
+                query += sbUpdate.ToString();
 
-                if (m_toDB.ExecuteNonQuery(queryy) < 0)
+                if (m_toDB.ExecuteNonQuery(query) < 0)
                     return false;
             }
             else
             {
                 StringBuilder sbSql = new StringBuilder();
 
-                string queryy = "INSERT INTO options (optname, optvalue) VALUES (";
+                string query = "INSERT INTO options (optname, optvalue) VALUES (";
 
                 m_toDB.InsertAppendA(sbSql, _key);
                 m_toDB.InsertAppendA(sbSql, _value);
                 sbSql.Append(")");
-                queryy += sbSql.ToString();
+                query += sbSql.ToString();
 
-                if (m_toDB.ExecuteNonQuery(queryy) < 0)
+                if (m_toDB.ExecuteNonQuery(query) < 0)
                     return false;
             }
 

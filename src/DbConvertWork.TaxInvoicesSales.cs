@@ -167,7 +167,7 @@ namespace ValtaVex
             StringBuilder sbOne = new StringBuilder();
             StringBuilder sbAll = new StringBuilder();
             DataRow row;
-            string mysql;
+            string prefix;
 
             // sale_tax_d 매출 세금계산서 상품라인
             DataRow[] rows1 = dtFrom.Select("`part` = 1", "code, seq");
@@ -191,8 +191,8 @@ namespace ValtaVex
                 sbAll.Clear();
                 // The statement prefix ends with "(", so each row text begins with its first value
                 // and ends with ")".
-                mysql = "INSERT INTO sale_tax_d (midx, seq, dealdate, pname, unit, qty, price, sup_amt, vat, remarks, data_created) VALUES (";
-                sbAll.Append(mysql);
+                prefix = "INSERT INTO sale_tax_d (midx, seq, dealdate, pname, unit, qty, price, sup_amt, vat, remarks, data_created) VALUES (";
+                sbAll.Append(prefix);
                 for (int i = 0; i < rows1.Length; i++)
                 {
                     row = rows1[i];
@@ -218,13 +218,13 @@ namespace ValtaVex
                     if (m_toDB.DataBaseKind != MjLibWinform.DB.Database.DbTypes.MySQL || sbAll.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                     {
                         // On the first row only the prefix is pending, so nothing is sent yet.
-                        if (sbAll.ToString() != mysql)
+                        if (sbAll.ToString() != prefix)
                         {
                             // If a batch fails, the method stops. Batches already sent stay in the
                             // target.
                             if (m_toDB.ExecuteNonQuery(sbAll.ToString()) <= 0) return false;
                             sbAll.Clear();
-                            sbAll.Append(mysql);
+                            sbAll.Append(prefix);
                         }
                     }
                     else if (i > 0)
@@ -258,8 +258,8 @@ namespace ValtaVex
                     FOREIGN KEY(`midx`) REFERENCES `buy_tax_m`(`midx`) ON UPDATE CASCADE ON DELETE CASCADE
                 */
                 sbAll.Clear();
-                mysql = "INSERT INTO buy_tax_d (midx, seq, dealdate, pname, unit, qty, price, sup_amt, vat, remarks, data_created) VALUES (";
-                sbAll.Append(mysql);
+                prefix = "INSERT INTO buy_tax_d (midx, seq, dealdate, pname, unit, qty, price, sup_amt, vat, remarks, data_created) VALUES (";
+                sbAll.Append(prefix);
                 for (int i = 0; i < rows1.Length; i++)
                 {
                     row = rows1[i];
@@ -280,11 +280,11 @@ namespace ValtaVex
                     {
                         // Same batching as the sales lines. Only the target table and the header
                         // lookup differ.
-                        if (sbAll.ToString() != mysql)
+                        if (sbAll.ToString() != prefix)
                         {
                             if (m_toDB.ExecuteNonQuery(sbAll.ToString()) <= 0) return false;
                             sbAll.Clear();
-                            sbAll.Append(mysql);
+                            sbAll.Append(prefix);
                         }
                     }
                     else if (i > 0)
@@ -464,10 +464,10 @@ namespace ValtaVex
             DataRow row;
             // These start values cannot equal a real row. ocode -1 and the "(NULL)" deal number
             // make the first row count as a new group, even when its deal number is empty.
-            string op1 = string.Empty;
-            int op2 = -1;
-            string op3 = "(NULL)";
-            string op7 = string.Empty;
+            string prevDealdate = string.Empty;
+            int prevOcode = -1;
+            string prevDealListNo = "(NULL)";
+            string prevCcode = string.Empty;
             string cDealdate;
             int cOcode;
             string cDealListNo;
@@ -486,7 +486,7 @@ namespace ValtaVex
 
                 // A row with the same key as the row before it belongs to a header that is already
                 // written, so only the progress bar moves.
-                if (cDealdate == op1 && cOcode == op2 && cDealListNo == op3 && cCcode == op7)
+                if (cDealdate == prevDealdate && cOcode == prevOcode && cDealListNo == prevDealListNo && cCcode == prevCcode)
                 {
                     Progress1.Increment(1);     // 진행율 보여주기 용도
                     continue;
@@ -497,23 +497,23 @@ namespace ValtaVex
 
                 // seq restarts only when the date or the business place changes. A new deal number
                 // or customer on the same date and place continues the count.
-                if (op1 != cDealdate)
+                if (prevDealdate != cDealdate)
                 {
-                    op1 = cDealdate;
+                    prevDealdate = cDealdate;
                     seq = 0;
                 }
-                if (op2 != cOcode)
+                if (prevOcode != cOcode)
                 {
-                    op2 = cOcode;
+                    prevOcode = cOcode;
                     seq = 0;
                 }
-                if (op3 != cDealListNo)
+                if (prevDealListNo != cDealListNo)
                 {
-                    op3 = cDealListNo;
+                    prevDealListNo = cDealListNo;
                 }
-                if (op7 != cCcode)
+                if (prevCcode != cCcode)
                 {
-                    op7 = cCcode;
+                    prevCcode = cCcode;
                 }
                 seq += 1;
                 m_toDB.InsertAppendA(sbOne, cDealdate);
@@ -583,10 +583,10 @@ namespace ValtaVex
             sbAll.Append("INSERT INTO sale_d (midx, seq, pcode, pname, pnorm, qty, price, sup_amt, vat, dc, tot_amt, tax_type, scode, charge_code, gcode, box_qty, pce_qty, cost_amt, input_type, remarks, savepoint, taxno, data_created, data_creator, data_updater, j2_code) VALUES (");
             // Resets the group key for the detail pass so it finds the same groups as the header
             // pass.
-            op1 = string.Empty;
-            op2 = -1;
-            op3 = "(NULL)";
-            op7 = string.Empty;
+            prevDealdate = string.Empty;
+            prevOcode = -1;
+            prevDealListNo = "(NULL)";
+            prevCcode = string.Empty;
             for (int i = 0; i < dtFrom.Rows.Count; i++)
             {
                 sbOne.Clear();
@@ -600,27 +600,27 @@ namespace ValtaVex
 
                 // Any change in the key starts a new header. cntMidx then moves to the next number
                 // and line seq starts again at 1.
-                if (cDealdate != op1 || cOcode != op2 || cDealListNo != op3 || cCcode != op7)
+                if (cDealdate != prevDealdate || cOcode != prevOcode || cDealListNo != prevDealListNo || cCcode != prevCcode)
                 {
                     // midx is counted here, not read back from sale_m. It matches the headers only
                     // if sale_m numbers its rows in insert order from the same starting point.
                     cntMidx = cntMidx + 1;
                     seq = 0;
-                    if (op1 != cDealdate)
+                    if (prevDealdate != cDealdate)
                     {
-                        op1 = cDealdate;
+                        prevDealdate = cDealdate;
                     }
-                    if (op2 != cOcode)
+                    if (prevOcode != cOcode)
                     {
-                        op2 = cOcode;
+                        prevOcode = cOcode;
                     }
-                    if (op3 != cDealListNo)
+                    if (prevDealListNo != cDealListNo)
                     {
-                        op3 = cDealListNo;
+                        prevDealListNo = cDealListNo;
                     }
-                    if (op7 != cCcode)
+                    if (prevCcode != cCcode)
                     {
-                        op7 = cCcode;
+                        prevCcode = cCcode;
                     }
                 }
                 seq += 1;
@@ -715,10 +715,10 @@ namespace ValtaVex
             #region 매출/매입 등록
 
             DataRow row;
-            string op1 = string.Empty;
-            int op2 = -1;
-            string op3 = "(NULL)";
-            string op7 = string.Empty;
+            string prevDealdate = string.Empty;
+            int prevOcode = -1;
+            string prevDealListNo = "(NULL)";
+            string prevCcode = string.Empty;
             string cDealdate;
             int cOcode;
             string cDealListNo;
@@ -736,29 +736,29 @@ namespace ValtaVex
                 cDealListNo = row["deallistno"].ToString();
                 cCcode = row["ccode"].ToString();
 
-                if (cDealdate == op1 && cOcode == op2 && cDealListNo == op3 && cCcode == op7)
+                if (cDealdate == prevDealdate && cOcode == prevOcode && cDealListNo == prevDealListNo && cCcode == prevCcode)
                 {
                     Progress1.Increment(1); // 진행율 보여주기 용도
                     continue;
                 }
 
-                if (op1 != cDealdate)
+                if (prevDealdate != cDealdate)
                 {
-                    op1 = cDealdate;
+                    prevDealdate = cDealdate;
                     seq = 0;
                 }
-                if (op2 != cOcode)
+                if (prevOcode != cOcode)
                 {
-                    op2 = cOcode;
+                    prevOcode = cOcode;
                     seq = 0;
                 }
-                if (op3 != cDealListNo)
+                if (prevDealListNo != cDealListNo)
                 {
-                    op3 = cDealListNo;
+                    prevDealListNo = cDealListNo;
                 }
-                if (op7 != cCcode)
+                if (prevCcode != cCcode)
                 {
-                    op7 = cCcode;
+                    prevCcode = cCcode;
                 }
                 seq += 1;
 
@@ -784,10 +784,10 @@ namespace ValtaVex
 
             #region 매출/매입 상세
 
-            op1 = string.Empty;
-            op2 = -1;
-            op3 = "(NULL)";
-            op7 = string.Empty;
+            prevDealdate = string.Empty;
+            prevOcode = -1;
+            prevDealListNo = "(NULL)";
+            prevCcode = string.Empty;
             // The same Recordset variable is reused for sale_d after the header recordset has been
             // closed.
             recordset = m_toDao.OpenRecordset("sale_d");
@@ -804,26 +804,26 @@ namespace ValtaVex
 
                 // A new key means a new header, so the counted midx moves forward in step with the
                 // headers added above.
-                if (cDealdate != op1 || cOcode != op2 || cDealListNo != op3 || cCcode != op7)
+                if (cDealdate != prevDealdate || cOcode != prevOcode || cDealListNo != prevDealListNo || cCcode != prevCcode)
                 {
                     cntMidx = cntMidx + 1;
                     seq = 0;
 
-                    if (op1 != cDealdate)
+                    if (prevDealdate != cDealdate)
                     {
-                        op1 = cDealdate;
+                        prevDealdate = cDealdate;
                     }
-                    if (op2 != cOcode)
+                    if (prevOcode != cOcode)
                     {
-                        op2 = cOcode;
+                        prevOcode = cOcode;
                     }
-                    if (op3 != cDealListNo)
+                    if (prevDealListNo != cDealListNo)
                     {
-                        op3 = cDealListNo;
+                        prevDealListNo = cDealListNo;
                     }
-                    if (op7 != cCcode)
+                    if (prevCcode != cCcode)
                     {
-                        op7 = cCcode;
+                        prevCcode = cCcode;
                     }
                 }
                 seq += 1;
@@ -963,8 +963,8 @@ namespace ValtaVex
             StringBuilder sbOne = new StringBuilder();
             StringBuilder sbAll = new StringBuilder();
             DataRow row;
-            string mysql = "INSERT INTO sale_d_set (midx, seq, pcode, qty, unitqty, data_created) VALUES (";
-            sbAll.Append(mysql);
+            string prefix = "INSERT INTO sale_d_set (midx, seq, pcode, qty, unitqty, data_created) VALUES (";
+            sbAll.Append(prefix);
             for (int i = 0; i < dtFrom.Rows.Count; i++)
             {
                 row = dtFrom.Rows[i];
@@ -982,14 +982,14 @@ namespace ValtaVex
                 sbOne.Append(")");
                 if (m_toDB.DataBaseKind != MjLibWinform.DB.Database.DbTypes.MySQL || sbAll.Length > SQL_MAX_PACKET || !m_useMultiInsert)
                 {
-                    if (sbAll.ToString() != mysql)
+                    if (sbAll.ToString() != prefix)
                     {
                         if (m_toDB.ExecuteNonQuery(sbAll.ToString()) <= 0) return false;
                         sbAll.Clear();
-                        sbAll.Append(mysql);
+                        sbAll.Append(prefix);
                     }
                 }
-                else if (sbAll.ToString() != mysql)
+                else if (sbAll.ToString() != prefix)
                 {
                     sbAll.Append(", (");
                 }
@@ -997,7 +997,7 @@ namespace ValtaVex
                 Progress1.Increment(1);     // 진행율 보여주기 용도
             }
             // 마지막에 실행된 쿼리들을 저장
-            if (sbAll.ToString() != mysql && m_toDB.ExecuteNonQuery(sbAll.ToString()) <= 0) return false;
+            if (sbAll.ToString() != prefix && m_toDB.ExecuteNonQuery(sbAll.ToString()) <= 0) return false;
 
             return true;
         }
