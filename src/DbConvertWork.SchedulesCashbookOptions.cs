@@ -925,7 +925,7 @@ namespace ValtaVex
             return true;
         }
 
-        // [거래기본변경내역]
+        // [AS접수/의뢰]
         private bool CV_aslist_m(TableListItem _listItem)
         {
             // '상세' 테이블 비우기
